@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PrisonGuardCom : BasePeopleCom
+{
+    public void BackToStandingPos() { }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class HandstandTortureCom : TortureCom
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

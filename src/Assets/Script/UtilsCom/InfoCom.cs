@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InfoCom : MonoBehaviour
+{
+    public List<string> infos;
+}

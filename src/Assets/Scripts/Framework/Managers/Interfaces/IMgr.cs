@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public interface IMgr
+{
+    void Init();
+
+    bool IsInited();
+
+    bool CanSkip();
+
+    void Dispose();
+}

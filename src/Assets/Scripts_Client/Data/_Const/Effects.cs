@@ -1,0 +1,3 @@
+public class Effects{
+    public const string SMOKE_EFF="smokeeff";
+}

@@ -1,0 +1,6 @@
+public interface INotificationManager : IMgr
+{
+    void CreateMessage(string title, string msg, int sec);
+    void CleanMessage();
+
+}

@@ -1,0 +1,5 @@
+public interface IProtoManager : IMgr
+{
+	EmfData GetEmfData();
+	DataSources GetData();
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class WalkingGuardCom : BasePeopleCom
+{
+    public override void InitAnimName()
+    {
+        walkAnimName = Soldier.Walk;
+        idleAnimName = Soldier.GuardStand;
+    }
+}

@@ -1,0 +1,9 @@
+public class ShopInfo : BaseSaveInfo
+{
+	public bool hasNoAds;
+
+	public override void InitDefault()
+	{
+		hasNoAds = false;
+	}
+}

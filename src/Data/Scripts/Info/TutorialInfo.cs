@@ -1,0 +1,9 @@
+public class TutorialInfo : BaseSaveInfo
+{
+	public bool hasFinishNewTutorial;
+
+	public override void InitDefault()
+	{
+		hasFinishNewTutorial = false;
+	}
+}

@@ -1,0 +1,5 @@
+public class EmfData
+{
+	public string status;
+	public string message;
+}

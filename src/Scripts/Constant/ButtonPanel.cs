@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ButtonTypes
+{
+    NotDefined,
+    Previous,
+    Next
+};

@@ -1,0 +1,4 @@
+public enum eInstallRef
+{
+	None=-1,GP,AD
+}

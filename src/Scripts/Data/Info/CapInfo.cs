@@ -1,0 +1,8 @@
+public class CapInfo : BaseSaveInfo{
+    public int id;
+    public int lv;
+
+    public override void InitDefault() {
+        lv = 0;
+    }
+}

@@ -1,0 +1,6 @@
+public class EvtRecordModel {
+    public EvtRecordInfo info;
+    public EvtRecordModel(EvtRecordInfo i) {
+        info = i;
+    }
+}

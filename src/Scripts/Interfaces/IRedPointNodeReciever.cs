@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IRedPointNodeReciever {
+	void SetRed(eRedPointType type);
+}
+public enum eRedPointType{
+	None,Red,New
+}

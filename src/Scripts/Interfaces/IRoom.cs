@@ -1,0 +1,6 @@
+public interface IRoom
+{
+    int GetId();
+
+    void UpgradeItem(int id);
+}

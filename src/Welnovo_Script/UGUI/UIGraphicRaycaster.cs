@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using UnityEngine.UI;
+
+public class UIGraphicRaycaster : GraphicRaycaster
+{
+    public void SetLayerMask(LayerMask m)
+    {
+        this.m_BlockingMask = m;
+    }
+}
