@@ -15,7 +15,7 @@ public class S0 : MonoBehaviour
             Mgr.sceneMgr.ChangeScene("City1", po => { }, () =>
              {
                  FindObjectOfType<CityCom>().SetModel(DataStatic.player.cities[0]);
-             });
+             }, 0f);
         });
     }
 }

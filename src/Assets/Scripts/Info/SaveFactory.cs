@@ -1,4 +1,3 @@
-using DILFramework;
 using UnityEngine;
 using LitJson;
 public class SaveFactory

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DILFramework;
 using DG.Tweening;
 
 public class PlayerModel

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DILFramework;
 using DG.Tweening;
 
 public class TutorialModel

@@ -29,7 +29,7 @@ public class BaseUpgradeCom : BaseObjectCom
 		}
 		if (num && level > -1 && level < levels.Count)
 		{
-			Mgr.effectMgr.CreateEffect("UpgradeSmoke", levels[level].transform.position + new Vector3(0f, 1.5f, 0f), autoRecycle: true, 2f);
+			Mgr.effectMgr.CreateEffect("UpgradeSmoke", levels[level].transform.position + new Vector3(0f, 1.5f, 0f), autoDestroy: true, 2f);
 			levels[level].transform.position += new Vector3(0f, 2f, 0f);
 			levels[level].transform.DOMove(levels[level].transform.position + new Vector3(0f, -2f, 0f), 0.5f).SetEase(Ease.OutBounce);
 		}

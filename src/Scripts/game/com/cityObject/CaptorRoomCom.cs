@@ -36,7 +36,7 @@ public class CaptorRoomCom : MonoBehaviour
 	{
 		captors.Remove(cap);
 		cap.MoveTo(deadPos.position);
-		cap.SetIsWorking(w: true);
+		cap.SetIsWorking(isW: true);
 	}
 
 	public Vector3 CaptorComeBack(CaptorCom cap)

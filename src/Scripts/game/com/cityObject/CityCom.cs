@@ -99,7 +99,7 @@ public class CityCom : MonoSingleton<CityCom>
 	private void InitUI()
 	{
 		pnl = Mgr.uiMgr.Add<MainPanel>(isCache: true);
-		TopPanel.Add(isBottom: true, isCreateForReview: true, isCache: true);
+		TopPanel.Add(showCoin: true, showGem: true, showPrisonTarget: true);
 	}
 
 	private void InitPrison()
@@ -289,7 +289,7 @@ public class CityCom : MonoSingleton<CityCom>
 	private void OnSmokeEff(object[] args)
 	{
 		Vector3 position = (Vector3)args[0];
-		Mgr.effectMgr.CreateEffect("smokeeff", position, autoRecycle: true, 2f);
+		Mgr.effectMgr.CreateEffect("smokeeff", position, autoDestroy: true, 2f);
 	}
 
 	public void CameraFocusTo(Transform cameraFocusPos, bool focus)

@@ -1,4 +1,3 @@
-using IL;
 using UnityEngine;
 using UnityEngine.Networking;
 

@@ -1,4 +1,3 @@
-using UIEvts.MainPanel;
 using DG.Tweening;
 using UnityEngine;
 

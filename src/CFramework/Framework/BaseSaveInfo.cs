@@ -1,0 +1,4 @@
+public abstract class BaseSaveInfo
+{
+    public abstract void InitDefault();
+}

@@ -1,0 +1,7 @@
+public enum eRoomId
+{
+    None = 0,
+    PrisonRoom = 1,
+    TortureRoom = 2,
+    DiningHall = 3
+}

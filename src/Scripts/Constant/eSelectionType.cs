@@ -1,0 +1,5 @@
+public enum eSelectionType
+{
+    Catch = 0,
+    Release = 1
+}

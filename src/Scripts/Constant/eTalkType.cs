@@ -1,0 +1,9 @@
+public enum eTalkType
+{
+    BadDiningHall,
+    BadTortureRoom,
+    BadPrisonRoom,
+    GoodDiningHall,
+    GoodTortureRoom,
+    GoodPrisonRoom
+}

@@ -1,0 +1,6 @@
+public enum eUGUIProgressBarAnimType
+{
+    Immediately,
+    Lerp,
+    Anim
+}

@@ -1,0 +1,6 @@
+public enum eUnlockType
+{
+    PrisonRoom,
+    TortureRoom,
+    DiningHall
+}
