@@ -329,7 +329,7 @@ namespace UnityEngine
                 }
                 inner = inner.Substring(1, inner.Length - 2);
                 var items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
-                foreach (string item in inner.Split(','))
+                foreach (string item in inner.Split(element == typeof(Vector3) ? ' ' : ','))
                 {
                     if (item.Trim().Length > 0)
                     {

@@ -17,6 +17,7 @@ public class PlayerStatic
         {
             pinfo.watchVideoNumToday += 1;
         }
+        pinfo.lastWatchADTime = TimeUtils.GetDateTimeStr();
         Mgr.saveMgr.Save(pinfo);
     }
 

@@ -16,6 +16,18 @@ public class SaveFactory
         {
             return Application.persistentDataPath + "/playerrecord.sav";
         }
+        else if (typeof(T) == typeof(RedPointInfo))
+        {
+            return Application.persistentDataPath + "/redpoint.sav";
+        }
+        else if (typeof(T) == typeof(ShopInfo))
+        {
+            return Application.persistentDataPath + "/shop.sav";
+        }
+        else if (typeof(T) == typeof(TutorialInfo))
+        {
+            return Application.persistentDataPath + "/tutorial.sav";
+        }
 
         else
         {

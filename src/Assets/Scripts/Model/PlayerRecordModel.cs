@@ -28,6 +28,7 @@ public class PlayerRecordModel
         {
             info.watchVideoNumToday += 1;
         }
+        info.lastWatchADTime = TimeUtils.GetDateTimeStr();
         Save();
     }
 

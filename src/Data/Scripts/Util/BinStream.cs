@@ -71,7 +71,7 @@ public class BinStream
 	{
 		string str = Encoding.UTF8.GetString(_lst.GetRange(0, _len).ToArray());
 		_lst.RemoveRange(0, _len);
-		return str.Trim();
+		return str.Trim('\0').Trim();
 	}
 
 	public static byte[] GetBytes(string s, int _len)
