@@ -8,6 +8,7 @@ namespace UnityEngine
         private static HashSet<KeyCode> s_pending = new HashSet<KeyCode>();
         private static HashSet<KeyCode> s_down = new HashSet<KeyCode>();
         private static HashSet<KeyCode> s_up = new HashSet<KeyCode>();
+        private static HashSet<KeyCode> s_held = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
 
@@ -27,6 +28,18 @@ namespace UnityEngine
 
         public static void SimulateKeyDown(KeyCode key) => s_pending.Add(key);
 
+        public static void SimulateKeyHeld(KeyCode key, bool held)
+        {
+            if (held)
+            {
+                s_held.Add(key);
+            }
+            else
+            {
+                s_held.Remove(key);
+            }
+        }
+
         public static void SimulateMouseButtonDown(int button) => SimulateKeyDown(KeyCode.Mouse0 + button);
 
         public static void SimulateMousePosition(Vector3 position) => mousePosition = position;
@@ -44,12 +57,13 @@ namespace UnityEngine
             s_pending.Clear();
             s_down.Clear();
             s_up.Clear();
+            s_held.Clear();
             mousePosition = Vector3.zero;
         }
 
         public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
 
-        public static bool GetKey(KeyCode key) => s_down.Contains(key);
+        public static bool GetKey(KeyCode key) => s_down.Contains(key) || s_held.Contains(key);
 
         public static bool GetKeyUp(KeyCode key) => s_up.Contains(key);
 

@@ -52,7 +52,7 @@ namespace CFramework
                         }
                     }, (p) =>
                     {
-                        progressCb.Invoke((1.0f / fileCount) * fileUpdated + (1.0f / fileCount) * fileUpdated * p);
+                        progressCb.Invoke((1.0f / fileCount) * fileUpdated + (1.0f / fileCount) * p);
                     }, errorCb);
                 }
             }, errorCb);
