@@ -28,6 +28,7 @@ public static class GameHarness
             PlayerPrefs.Save();
         }
         EngineLoop.Reset();
+        Mgr.uiMgr = null;
         ((IDictionary)typeof(EvtDispatcher).GetField("m_listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         typeof(SupportBehavior).GetField("appDestroyed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         SynchronizationContext.SetSynchronizationContext(EngineLoop.Context);
