@@ -42,21 +42,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static Sequence Sequence()
-        {
-            Sequence s = new Sequence();
-            TweenManager.Add(s);
-            return s;
-        }
-
         public static int Kill(object targetOrId, bool complete = false)
         {
             return Each(targetOrId, t => true, t => TweenManager.Kill(t, complete));
-        }
-
-        public static int KillAll(bool complete = false)
-        {
-            return Each(null, t => true, t => TweenManager.Kill(t, complete));
         }
 
         public static int Play(object targetOrId)
@@ -67,11 +55,6 @@ namespace DG.Tweening
         public static int Pause(object targetOrId)
         {
             return Each(targetOrId, t => t.isPlaying, t => t.Pause());
-        }
-
-        public static void Clear(bool destroy = false)
-        {
-            TweenManager.Clear();
         }
 
         private static int Each(object targetOrId, Func<Tween, bool> when, Action<Tween> action)
@@ -128,16 +111,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween
-        {
-            t.easeType = ease;
-            t.easeOvershootOrAmplitude = overshoot;
-            return t;
-        }
-
         public static T SetDelay<T>(this T t, float delay) where T : Tween
         {
-            if (t.isSequenced || t.playedOnce)
+            if (t.playedOnce)
             {
                 return t;
             }
@@ -153,111 +129,11 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
-        {
-            t.isIndependentUpdate = isIndependentUpdate;
-            return t;
-        }
-
         public static T From<T>(this T t, bool isRelative = false) where T : Tweener
         {
             t.isFrom = true;
             t.isFromRelative = isRelative;
             return t;
-        }
-
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onStart = action;
-            return t;
-        }
-
-        public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onPlay = action;
-            return t;
-        }
-
-        public static T OnPause<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onPause = action;
-            return t;
-        }
-
-        public static T OnRewind<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onRewind = action;
-            return t;
-        }
-
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onUpdate = action;
-            return t;
-        }
-
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onStepComplete = action;
-            return t;
-        }
-
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onComplete = action;
-            return t;
-        }
-
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onKill = action;
-            return t;
-        }
-
-        public static Sequence Append(this Sequence s, Tween t)
-        {
-            s.Add(s.duration, t);
-            return s;
-        }
-
-        public static Sequence Prepend(this Sequence s, Tween t)
-        {
-            if (t != null && !t.isSequenced)
-            {
-                s.Shift(t.loops < 0 ? t.duration : t.FullDuration);
-                s.Add(0f, t);
-            }
-            return s;
-        }
-
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            s.Add(s.LastTweenStart, t);
-            return s;
-        }
-
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-        {
-            s.Add(atPosition, t);
-            return s;
-        }
-
-        public static Sequence AppendInterval(this Sequence s, float interval)
-        {
-            s.duration += interval;
-            return s;
-        }
-
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            s.AddCallback(s.duration, callback);
-            return s;
-        }
-
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback)
-        {
-            s.AddCallback(atPosition, callback);
-            return s;
         }
     }
 
@@ -265,7 +141,7 @@ namespace DG.Tweening
     {
         public static T Play<T>(this T t) where T : Tween
         {
-            if (t.active && !t.isPlaying && !t.isSequenced)
+            if (t.active && !t.isPlaying)
             {
                 t.isPlaying = true;
                 if (t.isComplete)
@@ -282,7 +158,7 @@ namespace DG.Tweening
 
         public static T Pause<T>(this T t) where T : Tween
         {
-            if (t.active && t.isPlaying && !t.isSequenced)
+            if (t.active && t.isPlaying)
             {
                 t.isPlaying = false;
                 t.onPause?.Invoke();
@@ -295,24 +171,9 @@ namespace DG.Tweening
             TweenManager.Kill(t, complete);
         }
 
-        public static void Complete(this Tween t)
-        {
-            TweenManager.Complete(t);
-        }
-
-        public static void Restart(this Tween t, bool includeDelay = true)
-        {
-            if (!t.active || t.isSequenced)
-            {
-                return;
-            }
-            t.Rewind(includeDelay);
-            t.isPlaying = true;
-        }
-
         public static void Rewind(this Tween t, bool includeDelay = true)
         {
-            if (!t.active || t.isSequenced)
+            if (!t.active)
             {
                 return;
             }
@@ -325,63 +186,14 @@ namespace DG.Tweening
             }
         }
 
-        public static bool IsActive(this Tween t)
-        {
-            return t != null && t.active;
-        }
-
-        public static bool IsPlaying(this Tween t)
-        {
-            return t.active && t.isPlaying;
-        }
-
         public static bool IsComplete(this Tween t)
         {
             return t.active && t.isComplete;
         }
 
-        public static float Duration(this Tween t, bool includeLoops = true)
-        {
-            return includeLoops ? t.FullDuration : t.duration;
-        }
-
-        public static float Elapsed(this Tween t, bool includeLoops = true)
-        {
-            return includeLoops ? t.fullPosition : t.position;
-        }
-
-        public static float ElapsedPercentage(this Tween t, bool includeLoops = true)
-        {
-            if (includeLoops)
-            {
-                return t.loops < 0 || t.FullDuration <= 0f ? (t.duration > 0f ? t.position / t.duration : 1f) : t.fullPosition / t.FullDuration;
-            }
-            return t.duration > 0f ? t.position / t.duration : 1f;
-        }
-
         public static int CompletedLoops(this Tween t)
         {
             return t.completedLoops;
-        }
-
-        public static CustomYieldInstruction WaitForCompletion(this Tween t)
-        {
-            return new TweenWait(() => t.active && !t.isComplete);
-        }
-
-        private sealed class TweenWait : CustomYieldInstruction
-        {
-            private readonly Func<bool> m_wait;
-
-            public TweenWait(Func<bool> wait)
-            {
-                m_wait = wait;
-            }
-
-            public override bool keepWaiting
-            {
-                get { return m_wait(); }
-            }
         }
     }
 }

@@ -105,19 +105,5 @@ namespace DG.Tweening
         {
             DOTween.Pause(gameObject);
         }
-
-        public void DORestart()
-        {
-            if (tween != null && tween.active)
-            {
-                tween.Restart();
-            }
-        }
-
-        public void DOKill()
-        {
-            DOTween.Kill(gameObject);
-            tween = null;
-        }
     }
 }

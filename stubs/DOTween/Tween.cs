@@ -6,8 +6,6 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public delegate void TweenCallback<in T>(T value);
-
     public enum LoopType
     {
         Restart, Yoyo, Incremental
@@ -15,7 +13,7 @@ namespace DG.Tweening
 
     public enum RotateMode
     {
-        Fast, FastBeyond360
+        Fast
     }
 
     public abstract class Tween
@@ -26,7 +24,6 @@ namespace DG.Tweening
         public bool isPlaying = true;
         public bool isComplete;
         public bool playedOnce;
-        public bool isSequenced;
         public float position;
         public int completedLoops;
         public float fullPosition;
@@ -183,7 +180,6 @@ namespace DG.Tweening
     {
         public T startValue;
         public T endValue;
-        public T changeValue;
         private readonly Core.DOGetter<T> m_getter;
         private readonly Core.DOSetter<T> m_setter;
         private readonly Func<T, T, float, T> m_lerp;
@@ -221,121 +217,6 @@ namespace DG.Tweening
         }
     }
 
-    public sealed class Sequence : Tween
-    {
-        private sealed class Item
-        {
-            public float start;
-            public Tween tween;
-            public TweenCallback callback;
-        }
-
-        private readonly List<Item> m_items = new List<Item>();
-        private float m_lastPos = -1f;
-
-        internal Sequence()
-        {
-            easeType = Ease.Linear;
-        }
-
-        internal float LastTweenStart { get; private set; }
-
-        internal void Add(float at, Tween t)
-        {
-            if (t == null || t.isSequenced)
-            {
-                return;
-            }
-            TweenManager.Remove(t);
-            t.isSequenced = true;
-            t.autoKill = false;
-            t.delay = 0f;
-            t.elapsedDelay = 0f;
-            t.delayComplete = true;
-            if (t.loops < 0)
-            {
-                t.loops = 1;
-            }
-            m_items.Add(new Item { start = at, tween = t });
-            LastTweenStart = at;
-            duration = Math.Max(duration, at + t.FullDuration);
-        }
-
-        internal void AddCallback(float at, TweenCallback cb)
-        {
-            m_items.Add(new Item { start = at, callback = cb });
-            duration = Math.Max(duration, at);
-        }
-
-        internal void Shift(float amount)
-        {
-            foreach (Item it in m_items)
-            {
-                it.start += amount;
-            }
-            LastTweenStart += amount;
-            duration += amount;
-        }
-
-        protected override void OnLoopEnded(int loopIndex)
-        {
-            float end = loopType == LoopType.Yoyo && loopIndex % 2 == 1 ? 0f : duration;
-            ApplyAt(end, 0);
-            if (loopType != LoopType.Yoyo)
-            {
-                OnRewound();
-            }
-            else if (loopIndex % 2 == 1)
-            {
-                m_lastPos = -1f;
-            }
-        }
-
-        protected override void OnRewound()
-        {
-            for (int i = m_items.Count - 1; i >= 0; i--)
-            {
-                m_items[i].tween?.Rewind(true);
-            }
-            m_lastPos = -1f;
-        }
-
-        protected override void ApplyAt(float loopPosition, int increments)
-        {
-            float p = duration > 0f ? EaseManager.Evaluate(easeType, loopPosition, duration, easeOvershootOrAmplitude, easePeriod) * duration : 0f;
-            bool forward = p > m_lastPos;
-            for (int i = 0; i < m_items.Count && active; i++)
-            {
-                Item it = m_items[i];
-                if (it.tween != null)
-                {
-                    float local = Math.Min(Math.Max(p - it.start, 0f), it.tween.FullDuration);
-                    if ((p >= it.start && !it.tween.playedOnce) || (it.tween.playedOnce && local != it.tween.fullPosition))
-                    {
-                        it.tween.Goto(local);
-                    }
-                }
-                else if (forward && it.start > m_lastPos && it.start <= p)
-                {
-                    it.callback?.Invoke();
-                }
-            }
-            m_lastPos = p;
-        }
-
-        internal void KillChildren()
-        {
-            foreach (Item it in m_items)
-            {
-                if (it.tween is Sequence s)
-                {
-                    s.KillChildren();
-                }
-                it.tween?.DoKill();
-            }
-        }
-    }
-
     internal static class TweenManager
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
@@ -352,14 +233,9 @@ namespace DG.Tweening
             tweens.Add(t);
         }
 
-        internal static void Remove(Tween t)
-        {
-            tweens.Remove(t);
-        }
-
         internal static void Kill(Tween t, bool complete)
         {
-            if (t == null || !t.active || t.isSequenced)
+            if (t == null || !t.active)
             {
                 return;
             }
@@ -372,16 +248,12 @@ namespace DG.Tweening
                 }
             }
             tweens.Remove(t);
-            if (t is Sequence s)
-            {
-                s.KillChildren();
-            }
             t.DoKill();
         }
 
         internal static void Complete(Tween t)
         {
-            if (!t.active || t.isComplete || t.isSequenced)
+            if (!t.active || t.isComplete)
             {
                 return;
             }
@@ -462,26 +334,14 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset, Linear,
-        InSine, OutSine, InOutSine,
-        InQuad, OutQuad, InOutQuad,
-        InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart,
-        InQuint, OutQuint, InOutQuint,
-        InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc,
-        InElastic, OutElastic, InOutElastic,
-        InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce,
-        Flash, InFlash, OutFlash, InOutFlash,
-        INTERNAL_Zero, INTERNAL_Custom
+        Linear,
+        OutQuad,
+        InBack, OutBack,
+        OutBounce
     }
 
     internal static class EaseManager
     {
-        private const float HalfPi = (float)(Math.PI / 2);
-        private const float TwoPi = (float)(Math.PI * 2);
-
         internal static float Evaluate(Ease ease, float time, float duration, float overshoot, float period)
         {
             float t = Math.Min(Math.Max(time / duration, 0f), 1f);
@@ -490,92 +350,17 @@ namespace DG.Tweening
             {
                 case Ease.Linear:
                     return t;
-                case Ease.InSine:
-                    return 1f - (float)Math.Cos(t * HalfPi);
-                case Ease.OutSine:
-                    return (float)Math.Sin(t * HalfPi);
-                case Ease.InOutSine:
-                    return -0.5f * ((float)Math.Cos(Math.PI * t) - 1f);
-                case Ease.InQuad:
-                    return t * t;
-                case Ease.Unset:
                 case Ease.OutQuad:
                     return -t * (t - 2f);
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                case Ease.InCubic:
-                    return t * t * t;
-                case Ease.OutCubic:
-                    return Pow(t - 1f, 3) + 1f;
-                case Ease.InOutCubic:
-                    return t < 0.5f ? 4f * t * t * t : Pow(2f * t - 2f, 3) / 2f + 1f;
-                case Ease.InQuart:
-                    return Pow(t, 4);
-                case Ease.OutQuart:
-                    return 1f - Pow(t - 1f, 4);
-                case Ease.InOutQuart:
-                    return t < 0.5f ? 8f * Pow(t, 4) : 1f - Pow(-2f * t + 2f, 4) / 2f;
-                case Ease.InQuint:
-                    return Pow(t, 5);
-                case Ease.OutQuint:
-                    return 1f + Pow(t - 1f, 5);
-                case Ease.InOutQuint:
-                    return t < 0.5f ? 16f * Pow(t, 5) : 1f - Pow(-2f * t + 2f, 5) / 2f;
-                case Ease.InExpo:
-                    return t == 0f ? 0f : (float)Math.Pow(2, 10 * (t - 1f));
-                case Ease.OutExpo:
-                    return t == 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
-                case Ease.InOutExpo:
-                    if (t == 0f || t == 1f)
-                    {
-                        return t;
-                    }
-                    return t < 0.5f ? (float)Math.Pow(2, 20 * t - 10) / 2f : (2f - (float)Math.Pow(2, -20 * t + 10)) / 2f;
-                case Ease.InCirc:
-                    return 1f - (float)Math.Sqrt(1f - t * t);
-                case Ease.OutCirc:
-                    return (float)Math.Sqrt(1f - (t - 1f) * (t - 1f));
-                case Ease.InOutCirc:
-                    return t < 0.5f ? (1f - (float)Math.Sqrt(1f - 4f * t * t)) / 2f : ((float)Math.Sqrt(1f - Pow(-2f * t + 2f, 2)) + 1f) / 2f;
-                case Ease.InElastic:
-                    return 1f - Elastic(1f - t, period);
-                case Ease.OutElastic:
-                    return Elastic(t, period);
-                case Ease.InOutElastic:
-                    return t < 0.5f ? (1f - Elastic(1f - 2f * t, period)) / 2f : (1f + Elastic(2f * t - 1f, period)) / 2f;
                 case Ease.InBack:
                     return t * t * ((s + 1f) * t - s);
                 case Ease.OutBack:
                     return (t - 1f) * (t - 1f) * ((s + 1f) * (t - 1f) + s) + 1f;
-                case Ease.InOutBack:
-                    s *= 1.525f;
-                    return t < 0.5f ? 2f * t * t * ((s + 1f) * 2f * t - s) : 0.5f * (Pow(2f * t - 2f, 2) * ((s + 1f) * (2f * t - 2f) + s) + 2f);
-                case Ease.InBounce:
-                    return 1f - Bounce(1f - t);
                 case Ease.OutBounce:
                     return Bounce(t);
-                case Ease.InOutBounce:
-                    return t < 0.5f ? (1f - Bounce(1f - 2f * t)) / 2f : (1f + Bounce(2f * t - 1f)) / 2f;
-                case Ease.INTERNAL_Zero:
-                    return 1f;
                 default:
                     return t;
             }
-        }
-
-        private static float Pow(float v, int n)
-        {
-            return (float)Math.Pow(v, n);
-        }
-
-        private static float Elastic(float t, float period)
-        {
-            if (t == 0f || t == 1f)
-            {
-                return t;
-            }
-            float p = period > 0f ? period : 0.3f;
-            return (float)Math.Pow(2, -10 * t) * (float)Math.Sin((t - p / 4f) * TwoPi / p) + 1f;
         }
 
         private static float Bounce(float t)

@@ -36,8 +36,7 @@ namespace ByteDance.Union
     {
         public enum LoginMode
         {
-            NORMAL,
-            SILENT
+            NORMAL
         }
 
         public string appId, appName, companyName, companyAddress, channel;
@@ -75,18 +74,14 @@ namespace ByteDance.Union
     public interface ILGSdkInitCallback
     {
         void OnInitSuccess();
-
-        void OniOSSdkInitSuccess(string deviceID, string installID, string ssID, string userUniqueID);
     }
 
     public interface ILGAntiAddictionGlobalCallback
     {
-        void onTriggerAntiAddiction(LGAntiAddictionGlobalResult result);
     }
 
     public interface ILGPrivacyPolicyCallback
     {
-        string[] onUserAgree();
     }
 
     public class LGSDKBaseResult
@@ -104,9 +99,6 @@ namespace ByteDance.Union
 
     public enum LGApiLoginType
     {
-        NONE,
-        LOGIN,
-        SWITCH_ACCOUNT
     }
 
     public sealed class LGUser

@@ -75,11 +75,6 @@ namespace LitJson
         {
             private readonly List<KeyValuePair<Type, Func<object, object>>> m_importers;
 
-            public ImporterConverter(List<KeyValuePair<Type, Func<object, object>>> importers)
-            {
-                m_importers = importers;
-            }
-
             public override TValue Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
             {
                 using (JsonDocument doc = JsonDocument.ParseValue(ref reader))
@@ -122,74 +117,15 @@ namespace LitJson
             return node == null ? null : new JsonData(node);
         }
 
-        public JsonData this[string key]
-        {
-            get { return Wrap(m_node.AsObject()[key]); }
-        }
-
-        public JsonData this[int index]
-        {
-            get { return Wrap(m_node.AsArray()[index]); }
-        }
-
         public bool IsObject => m_node is JsonObject;
         public bool IsArray => m_node is JsonArray;
         public bool IsString => Kind == JsonValueKind.String;
-        public bool IsBoolean => Kind == JsonValueKind.True || Kind == JsonValueKind.False;
-        public bool IsInt => Kind == JsonValueKind.Number && m_node.AsValue().TryGetValue(out int _);
-        public bool IsLong => Kind == JsonValueKind.Number && !IsInt && m_node.AsValue().TryGetValue(out long _);
-        public bool IsDouble => Kind == JsonValueKind.Number && !IsInt && !IsLong;
 
         private JsonValueKind Kind => m_node.GetValueKind();
-
-        public int Count
-        {
-            get { return IsObject ? m_node.AsObject().Count : m_node.AsArray().Count; }
-        }
-
-        public ICollection<string> Keys
-        {
-            get { return ((IDictionary<string, JsonNode>)m_node.AsObject()).Keys; }
-        }
-
-        public bool ContainsKey(string key)
-        {
-            return m_node.AsObject().ContainsKey(key);
-        }
-
-        public string ToJson()
-        {
-            return m_node.ToJsonString();
-        }
 
         public override string ToString()
         {
             return IsString ? m_node.GetValue<string>() : IsObject ? "JsonData object" : IsArray ? "JsonData array" : m_node.ToJsonString();
-        }
-
-        public static explicit operator int(JsonData data)
-        {
-            return data.m_node.GetValue<int>();
-        }
-
-        public static explicit operator long(JsonData data)
-        {
-            return data.m_node.GetValue<long>();
-        }
-
-        public static explicit operator double(JsonData data)
-        {
-            return data.m_node.GetValue<double>();
-        }
-
-        public static explicit operator bool(JsonData data)
-        {
-            return data.m_node.GetValue<bool>();
-        }
-
-        public static explicit operator string(JsonData data)
-        {
-            return data.m_node.GetValue<string>();
         }
     }
 }

@@ -28,14 +28,6 @@ namespace UnityEngine.AI
             set => SetDestination(value);
         }
 
-        public bool hasPath => m_hasPath;
-
-        public bool pathPending => false;
-
-        public bool isOnNavMesh => isActiveAndEnabled;
-
-        public float remainingDistance => m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0f;
-
         public bool SetDestination(Vector3 target)
         {
             if (!OnNavMesh("SetDestination"))
@@ -51,13 +43,6 @@ namespace UnityEngine.AI
         {
             m_hasPath = false;
             velocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
         }
 
         private bool OnNavMesh(string call)

@@ -1,22 +1,14 @@
 // Stand-in for Unity's UnityEngine.Application, PlayerPrefs (one JSON file), Debug (console) and Screen.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
-    }
-
     public enum LogType
     {
-        Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4
+        Error = 0, Warning = 2, Log = 3, Exception = 4
     }
 
     public static class Application
@@ -36,32 +28,9 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath => Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory);
-
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-
-        public static RuntimePlatform platform => RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? RuntimePlatform.WindowsPlayer
-            : RuntimeInformation.IsOSPlatform(OSPlatform.OSX) ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-
-        public static bool isPlaying => true;
-
-        public static bool isEditor => false;
-
-        public static bool isMobilePlatform => false;
-
         public static bool runInBackground { get; set; } = true;
 
         public static int targetFrameRate { get; set; } = -1;
-
-        public static string version => "1.0";
-
-        public static string productName => "Game";
-
-        public static void Quit() => Quit(0);
-
-        public static void Quit(int exitCode) => EngineLoop.QuitRequested = true;
-
-        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
 
         internal static void RaiseLog(string message, string stackTrace, LogType type) => logMessageReceived?.Invoke(message, stackTrace, type);
 
@@ -107,27 +76,11 @@ namespace UnityEngine
             s_dirty = true;
         }
 
-        public static void SetInt(string key, int value)
-        {
-            Remove(key);
-            Data.ints[key] = value;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.floats[key] = value;
-        }
-
         public static void SetString(string key, string value)
         {
             Remove(key);
             Data.strings[key] = value ?? "";
         }
-
-        public static int GetInt(string key, int defaultValue = 0) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-
-        public static float GetFloat(string key, float defaultValue = 0f) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
 
         public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
 
@@ -164,45 +117,15 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
-
         public static void Log(object message) => Write(LogType.Log, message);
-
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(CultureInfo.InvariantCulture, format, args));
 
         public static void LogWarning(object message) => Write(LogType.Warning, message);
 
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
-
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(CultureInfo.InvariantCulture, format, args));
-
         public static void LogError(object message) => Write(LogType.Error, message);
-
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
-
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(CultureInfo.InvariantCulture, format, args));
 
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
 
         public static void LogException(Exception exception, Object context) => Write(LogType.Exception, exception);
-
-        public static void Assert(bool condition)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, "Assertion failed");
-            }
-        }
-
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition)
-            {
-                Write(LogType.Assert, message);
-            }
-        }
 
         private static void Write(LogType type, object message)
         {
@@ -218,8 +141,6 @@ namespace UnityEngine
         public static int width { get; private set; } = 720;
 
         public static int height { get; private set; } = 1280;
-
-        public static float dpi => 160f;
 
         public static bool fullScreen { get; set; }
 

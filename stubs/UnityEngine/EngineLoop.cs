@@ -331,17 +331,11 @@ namespace UnityEngine
 
         public static float unscaledDeltaTime => s_inFixed ? fixedDeltaTime : s_unscaledDeltaTime;
 
-        public static float fixedTime => (float)s_fixedTime;
-
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float timeScale { get; set; } = 1f;
 
         public static int frameCount { get; private set; }
-
-        public static float realtimeSinceStartup => (float)s_unscaledTime;
-
-        public static float timeSinceLevelLoad => (float)(s_time - s_levelLoadTime);
 
         internal static void BeginFrame(float dt)
         {

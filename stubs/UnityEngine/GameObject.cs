@@ -1,15 +1,13 @@
 // Stand-in for Unity's UnityEngine.GameObject and Component (components, activation, Find, SendMessage).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
     public enum SendMessageOptions
     {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
+        RequireReceiver = 0
     }
 
     public sealed class GameObject : Object
@@ -22,20 +20,8 @@ namespace UnityEngine
         internal bool m_dying;
         internal SceneData m_scene;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, SceneManager.ActiveScene)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, SceneManager.ActiveScene)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         private GameObject(string name, SceneData scene)
@@ -51,13 +37,9 @@ namespace UnityEngine
 
         public Transform transform => m_transform;
 
-        public GameObject gameObject => this;
-
         public int layer { get; set; }
 
         public string tag { get; set; } = "Untagged";
-
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public bool activeSelf => m_activeSelf;
 
@@ -96,8 +78,6 @@ namespace UnityEngine
         }
 
         internal SceneData sceneData => m_transform.root.m_gameObject.m_scene;
-
-        public Scene scene => new Scene(sceneData);
 
         public void SetActive(bool value)
         {
@@ -195,12 +175,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -220,8 +194,6 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponents(Type type) => m_components.FindAll(type.IsInstanceOfType).ToArray();
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -234,14 +206,6 @@ namespace UnityEngine
             var list = new List<T>();
             Collect(this, includeInactive, false, list);
             return list.ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            Collect(this, includeInactive, false, results);
         }
 
         private static bool Collect<T>(GameObject go, bool includeInactive, bool first, List<T> results)
@@ -298,10 +262,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
@@ -350,8 +310,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
@@ -500,45 +458,13 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get => m_gameObject.tag;
-            set => m_gameObject.tag = value;
-        }
-
-        public bool CompareTag(string tag) => m_gameObject.CompareTag(tag);
-
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-
-        public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
-
-        public bool TryGetComponent<T>(out T component) => m_gameObject.TryGetComponent(out component);
 
         public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
 
-        public void GetComponents<T>(List<T> results) => m_gameObject.GetComponents(results);
-
-        public Component[] GetComponents(Type type) => m_gameObject.GetComponents(type);
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
 
-        public void GetComponentsInChildren<T>(List<T> results) => m_gameObject.GetComponentsInChildren(results);
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => m_gameObject.GetComponentsInChildren(includeInactive, results);
-
         public T GetComponentInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentInParent<T>(includeInactive);
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentsInParent<T>(includeInactive);
-
-        public void SendMessage(string methodName) => m_gameObject.SendMessage(methodName);
-
-        public void SendMessage(string methodName, object value) => m_gameObject.SendMessage(methodName, value);
-
-        public void SendMessage(string methodName, SendMessageOptions options) => m_gameObject.SendMessage(methodName, options);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_gameObject.SendMessage(methodName, value, options);
 
         internal virtual void EngineAwake()
         {

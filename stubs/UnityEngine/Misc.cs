@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public enum CameraClearFlags
     {
-        Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4
+        Skybox = 1, Depth = 3
     }
 
     public class Camera : Behaviour
@@ -30,8 +30,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        public static Camera[] allCameras => Array.FindAll(FindObjectsOfType<Camera>(), c => c.isActiveAndEnabled);
 
         public bool orthographic { get; set; }
 
@@ -107,21 +105,13 @@ namespace UnityEngine
         private readonly Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
         private readonly HashSet<string> m_triggers = new HashSet<string>();
 
-        public float speed { get; set; } = 1f;
-
         public bool keepAnimatorStateOnDisable { get; set; }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => m_state = stateName ?? "";
 
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) => Play(stateName);
-
         public void SetTrigger(string name) => m_triggers.Add(name);
 
-        public void ResetTrigger(string name) => m_triggers.Remove(name);
-
         public void SetBool(string name, bool value) => m_bools[name] = value;
-
-        public bool GetBool(string name) => m_bools.TryGetValue(name, out bool v) && v;
 
         public void Update(float deltaTime)
         {
@@ -140,36 +130,6 @@ namespace UnityEngine
             if (!keepAnimatorStateOnDisable)
             {
                 Rebind();
-            }
-        }
-    }
-
-    public class Mesh : Object
-    {
-    }
-
-    public class MeshFilter : Component
-    {
-        [NonSerialized]
-        private bool m_instanced;
-
-        public Mesh sharedMesh { get; set; }
-
-        public Mesh mesh
-        {
-            get
-            {
-                if (!m_instanced && sharedMesh != null)
-                {
-                    sharedMesh = new Mesh { name = sharedMesh.name + " Instance" };
-                    m_instanced = true;
-                }
-                return sharedMesh;
-            }
-            set
-            {
-                sharedMesh = value;
-                m_instanced = true;
             }
         }
     }
@@ -222,21 +182,12 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer
-    {
-    }
-
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh { get; set; }
-
-        public Transform rootBone { get; set; }
-
     }
 
     public enum ParticleSystemStopBehavior
     {
-        StopEmittingAndClear = 0,
         StopEmitting = 1
     }
 
@@ -245,18 +196,6 @@ namespace UnityEngine
         private bool m_playing;
         private bool m_paused;
         private bool m_playOnAwake = true;
-
-        public bool playOnAwake
-        {
-            get => m_playOnAwake;
-            set => m_playOnAwake = value;
-        }
-
-        public bool isPlaying => m_playing && !m_paused;
-
-        public bool isPaused => m_paused;
-
-        public bool isStopped => !isPlaying && !m_paused;
 
         public void Play(bool withChildren = true)
         {
@@ -274,18 +213,6 @@ namespace UnityEngine
                 ps.m_playing = false;
                 ps.m_paused = false;
             }
-        }
-
-        public void Pause(bool withChildren = true)
-        {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                ps.m_paused = ps.m_playing;
-            }
-        }
-
-        public void Clear(bool withChildren = true)
-        {
         }
 
         private ParticleSystem[] Systems(bool withChildren) => withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };

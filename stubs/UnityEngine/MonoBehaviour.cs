@@ -67,10 +67,6 @@ namespace UnityEngine
         internal bool m_started;
         internal bool m_startQueued;
 
-        public bool useGUILayout { get; set; } = true;
-
-        public static void print(object message) => Debug.Log(message);
-
         internal static MethodInfo[] Messages(Type type)
         {
             if (!s_messages.TryGetValue(type, out MethodInfo[] table))
@@ -180,41 +176,11 @@ namespace UnityEngine
             return c;
         }
 
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Array.Find(Methods(GetType(), methodName), x => typeof(IEnumerator).IsAssignableFrom(x.ReturnType));
-            if (m == null)
-            {
-                Debug.LogError($"Coroutine '{methodName}' couldn't be started!");
-                return null;
-            }
-            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-            Coroutine c = StartCoroutine(routine);
-            if (c != null)
-            {
-                c.m_methodName = methodName;
-            }
-            return c;
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null && routine.m_owner == this)
             {
                 routine.Stop();
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_coroutines.ToArray())
-            {
-                if (c.m_routine == routine)
-                {
-                    c.Stop();
-                }
             }
         }
 
@@ -247,7 +213,7 @@ namespace UnityEngine
     {
         internal enum Wait
         {
-            Frame, Seconds, EndOfFrame, Condition
+            Frame, EndOfFrame, Condition
         }
 
         internal readonly MonoBehaviour m_owner;
@@ -257,7 +223,6 @@ namespace UnityEngine
         internal bool m_done;
         internal Wait m_wait;
         internal int m_resumeFrame;
-        internal double m_resumeTime;
         internal Func<bool> m_ready;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -275,8 +240,6 @@ namespace UnityEngine
             }
             switch (m_wait)
             {
-                case Wait.Seconds:
-                    return Time.frameCount >= m_resumeFrame && Time.s_time >= m_resumeTime;
                 case Wait.Condition:
                     return m_ready();
                 case Wait.EndOfFrame:
@@ -318,10 +281,6 @@ namespace UnityEngine
                     case IEnumerator nested:
                         m_stack.Push(nested);
                         continue;
-                    case WaitForSeconds w:
-                        m_wait = Wait.Seconds;
-                        m_resumeTime = Time.s_time + w.m_Seconds;
-                        return;
                     case WaitForEndOfFrame _:
                         m_wait = Wait.EndOfFrame;
                         return;
@@ -345,16 +304,6 @@ namespace UnityEngine
         {
             m_done = true;
             m_owner.m_coroutines.Remove(this);
-        }
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float m_Seconds;
-
-        public WaitForSeconds(float seconds)
-        {
-            m_Seconds = seconds;
         }
     }
 
@@ -385,25 +334,7 @@ namespace UnityEngine
 
         public float progress => m_progress;
 
-        public int priority { get; set; }
-
         public bool allowSceneActivation { get; set; } = true;
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (m_isDone)
-                {
-                    value(this);
-                }
-                else
-                {
-                    m_completed += value;
-                }
-            }
-            remove => m_completed -= value;
-        }
 
         internal virtual bool Poll() => m_isDone;
 

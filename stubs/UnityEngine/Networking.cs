@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public enum AudioType
     {
-        UNKNOWN = 0, ACC = 1, AIFF = 2, IT = 10, MOD = 12, MPEG = 13, OGGVORBIS = 14, S3M = 17, WAV = 20, XM = 21, XMA = 22, VAG = 23, AUDIOQUEUE = 24
+        UNKNOWN = 0
     }
 }
 
@@ -20,8 +20,6 @@ namespace UnityEngine.Networking
     {
         internal byte[] m_data;
         internal bool m_done;
-
-        public bool isDone => m_done;
 
         public byte[] data => m_data;
 
@@ -34,7 +32,6 @@ namespace UnityEngine.Networking
 
     public sealed class DownloadHandlerBuffer : DownloadHandler
     {
-        public static string GetContent(UnityWebRequest www) => www.downloadHandler?.text;
     }
 
     public sealed class DownloadHandlerAudioClip : DownloadHandler
@@ -76,7 +73,7 @@ namespace UnityEngine.Networking
     {
         public enum Result
         {
-            InProgress = 0, Success = 1, ConnectionError = 2, ProtocolError = 3, DataProcessingError = 4
+            InProgress = 0, Success = 1, ConnectionError = 2, ProtocolError = 3
         }
 
         public const string kHttpVerbGET = "GET";
@@ -86,15 +83,7 @@ namespace UnityEngine.Networking
         private UnityWebRequestAsyncOperation m_operation;
         private readonly CancellationTokenSource m_abort = new CancellationTokenSource();
 
-        public UnityWebRequest() : this(null, kHttpVerbGET)
-        {
-        }
-
         public UnityWebRequest(string url) : this(url, kHttpVerbGET)
-        {
-        }
-
-        public UnityWebRequest(Uri uri) : this(uri.AbsoluteUri, kHttpVerbGET)
         {
         }
 
@@ -111,12 +100,6 @@ namespace UnityEngine.Networking
 
         public string url { get; set; }
 
-        public Uri uri
-        {
-            get => new Uri(FullUrl);
-            set => url = value.AbsoluteUri;
-        }
-
         public string method { get; set; }
 
         public int timeout { get; set; }
@@ -131,15 +114,9 @@ namespace UnityEngine.Networking
 
         public long responseCode { get; private set; }
 
-        public bool isNetworkError => result == Result.ConnectionError;
-
-        public bool isHttpError => result == Result.ProtocolError;
-
         public float downloadProgress => isDone ? 1f : 0f;
 
         public ulong downloadedBytes { get; private set; }
-
-        public bool isModifiable => m_operation == null;
 
         private string FullUrl => url != null && url.Contains("://") ? url
             : url != null && Path.IsPathRooted(url) && File.Exists(url) ? "file://" + url : "http://" + url;
@@ -156,8 +133,6 @@ namespace UnityEngine.Networking
             EngineLoop.AddOperation(m_operation);
             return m_operation;
         }
-
-        public void Abort() => m_abort.Cancel();
 
         public void Dispose()
         {

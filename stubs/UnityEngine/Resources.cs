@@ -14,15 +14,6 @@ namespace UnityEngine
     {
         private readonly byte[] m_bytes;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            m_bytes = Encoding.UTF8.GetBytes(text ?? "");
-        }
-
         internal TextAsset(byte[] bytes)
         {
             m_bytes = bytes;
@@ -36,10 +27,6 @@ namespace UnityEngine
                 return bom ? Encoding.UTF8.GetString(m_bytes, 3, m_bytes.Length - 3) : Encoding.UTF8.GetString(m_bytes);
             }
         }
-
-        public byte[] bytes => m_bytes;
-
-        public long dataSize => m_bytes.Length;
 
         public override string ToString() => text;
     }

@@ -32,16 +32,6 @@ namespace UnityEngine.SceneManagement
 
         public int handle => m_data?.handle ?? 0;
 
-        public string name => m_data?.name;
-
-        public int buildIndex => m_data?.buildIndex ?? -1;
-
-        public bool isLoaded => m_data != null && m_data.isLoaded;
-
-        public bool IsValid() => m_data != null;
-
-        public int rootCount => GetRootGameObjects().Length;
-
         public GameObject[] GetRootGameObjects()
         {
             SceneData data = m_data;
@@ -49,21 +39,11 @@ namespace UnityEngine.SceneManagement
                 : GameObject.s_all.FindAll(go => !go.m_destroyed && go.m_transform.m_parent == null && go.m_scene == data).ToArray();
         }
 
-        public void GetRootGameObjects(List<GameObject> rootGameObjects)
-        {
-            rootGameObjects.Clear();
-            rootGameObjects.AddRange(GetRootGameObjects());
-        }
-
         public bool Equals(Scene other) => m_data == other.m_data;
 
         public override bool Equals(object obj) => obj is Scene s && Equals(s);
 
         public override int GetHashCode() => handle;
-
-        public static bool operator ==(Scene a, Scene b) => a.m_data == b.m_data;
-
-        public static bool operator !=(Scene a, Scene b) => a.m_data != b.m_data;
     }
 
     public static class SceneManager
@@ -93,8 +73,6 @@ namespace UnityEngine.SceneManagement
 
         internal static SceneData DontDestroyScene => s_dontDestroy ?? (s_dontDestroy = new SceneData { name = "DontDestroyOnLoad" });
 
-        public static int sceneCount => s_loaded.Count;
-
         public static void RegisterScene(string name, Action build)
         {
             if (!s_buildOrder.Contains(name))
@@ -103,21 +81,6 @@ namespace UnityEngine.SceneManagement
             }
             s_builders[name] = build;
         }
-
-        public static Scene GetActiveScene() => new Scene(ActiveScene);
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            SceneData data = s_loaded.Find(d => new Scene(d) == scene);
-            if (data == null)
-            {
-                return false;
-            }
-            SetActive(data);
-            return true;
-        }
-
-        public static Scene GetSceneByName(string name) => new Scene(s_loaded.Find(d => d.name == name));
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {

@@ -15,26 +15,6 @@ namespace UnityEngine
         WorldSpace = 2
     }
 
-    public enum TextAnchor
-    {
-        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
-    }
-
-    public enum FontStyle
-    {
-        Normal, Bold, Italic, BoldAndItalic
-    }
-
-    public enum HorizontalWrapMode
-    {
-        Wrap, Overflow
-    }
-
-    public enum VerticalWrapMode
-    {
-        Truncate, Overflow
-    }
-
     [Serializable]
     public class RectOffset
     {
@@ -45,14 +25,6 @@ namespace UnityEngine
 
         public RectOffset()
         {
-        }
-
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left;
-            this.right = right;
-            this.top = top;
-            this.bottom = bottom;
         }
 
         public int horizontal => left + right;
@@ -214,49 +186,21 @@ namespace UnityEngine
         public float planeDistance = 100f;
         public int sortingOrder;
         public bool overrideSorting;
-        public string sortingLayerName = "Default";
-        public bool pixelPerfect;
         public float scaleFactor = 1f;
         public float referencePixelsPerUnit = 100f;
 
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
-
-        public static void ForceUpdateCanvases()
-        {
-            foreach (Canvas c in FindObjectsOfType<Canvas>())
-            {
-                if (c.isRootCanvas)
-                {
-                    UI.LayoutRebuilder.ForceRebuildLayoutImmediate(c.transform as RectTransform);
-                }
-            }
-        }
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 
     public class Texture : Object
     {
         protected int m_Width;
         protected int m_Height;
-
-        public virtual int width
-        {
-            get => m_Width;
-            set => m_Width = value;
-        }
-
-        public virtual int height
-        {
-            get => m_Height;
-            set => m_Height = value;
-        }
     }
 
     public class Texture2D : Texture
@@ -278,15 +222,7 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
-        }
     }
 
     public sealed class Shader : Object
@@ -333,12 +269,6 @@ namespace UnityEngine
             set => SetColor("_Color", value);
         }
 
-        public Texture mainTexture
-        {
-            get => GetTexture("_MainTex");
-            set => SetTexture("_MainTex", value);
-        }
-
         public void CopyPropertiesFromMaterial(Material mat)
         {
             foreach (KeyValuePair<string, object> pair in mat.m_Properties)
@@ -349,64 +279,24 @@ namespace UnityEngine
         }
 
         private T Get<T>(string name, T fallback) => m_Properties.TryGetValue(name, out object v) && v is T t ? t : fallback;
-
-        public bool HasProperty(string name) => m_Properties.ContainsKey(name);
         public void SetColor(string name, Color value) => m_Properties[name] = value;
         public Color GetColor(string name) => Get(name, Color.clear);
-        public void SetFloat(string name, float value) => m_Properties[name] = value;
-        public float GetFloat(string name) => Get(name, 0f);
-        public void SetInt(string name, int value) => m_Properties[name] = (float)value;
-        public int GetInt(string name) => (int)GetFloat(name);
-        public void SetTexture(string name, Texture value) => m_Properties[name] = value;
-        public Texture GetTexture(string name) => Get<Texture>(name, null);
-        public void EnableKeyword(string keyword) => m_Keywords.Add(keyword);
-        public void DisableKeyword(string keyword) => m_Keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => m_Keywords.Contains(keyword);
     }
 
     public sealed class Font : Object
     {
-        public Font()
-        {
-        }
-
-        public Font(string name)
-        {
-            this.name = name;
-        }
-
-        public bool dynamic => true;
     }
 
     public sealed class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int channels { get; private set; }
-        public int frequency { get; private set; }
-        public float length => frequency > 0 ? (float)samples / frequency : 0f;
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
-        }
     }
 
     public sealed class AssetBundle : Object
     {
-        private readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
-
         public static AssetBundle LoadFromFile(string path)
         {
             Debug.LogError(File.Exists(path) ? "Failed to read data for the AssetBundle '" + Path.GetFileName(path) + "'." : "Unable to open archive file: " + path);
             return null;
-        }
-
-        public T LoadAsset<T>(string name) where T : Object => m_Assets.TryGetValue(name, out Object o) ? o as T : null;
-        public string[] GetAllAssetNames() => new List<string>(m_Assets.Keys).ToArray();
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            m_Assets.Clear();
         }
     }
 }
@@ -417,10 +307,8 @@ namespace UnityEngine.UI
     {
         float minWidth { get; }
         float preferredWidth { get; }
-        float flexibleWidth { get; }
         float minHeight { get; }
         float preferredHeight { get; }
-        float flexibleHeight { get; }
         int layoutPriority { get; }
     }
 
@@ -479,71 +367,24 @@ namespace UnityEngine.UI
                 fitters[i].SetLayoutVertical();
             }
         }
-
-        public static void MarkLayoutForRebuild(RectTransform rect) => ForceRebuildLayoutImmediate(rect);
     }
 
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour
     {
-        private static Material s_DefaultUI;
-
         public Color color = Color.white;
         public bool raycastTarget = true;
-        [SerializeField]
-        protected Material m_Material;
-
-        public static Material defaultGraphicMaterial => s_DefaultUI ?? (s_DefaultUI = new Material(Shader.Find("UI/Default")));
-        public virtual Material defaultMaterial => defaultGraphicMaterial;
-
-        public virtual Material material
-        {
-            get => m_Material != null ? m_Material : defaultMaterial;
-            set => m_Material = value;
-        }
-
-        public virtual Texture mainTexture => null;
         public RectTransform rectTransform => transform as RectTransform;
-        public Canvas canvas => GetComponentInParent<Canvas>();
-
-        public virtual void SetAllDirty()
-        {
-        }
-
-        public virtual void SetVerticesDirty()
-        {
-        }
-
-        public virtual void SetNativeSize()
-        {
-        }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable = true;
     }
 
     public class Image : MaskableGraphic, ILayoutElement
     {
-        public enum Type
-        {
-            Simple, Sliced, Tiled, Filled
-        }
-
-        public enum FillMethod
-        {
-            Horizontal, Vertical, Radial90, Radial180, Radial360
-        }
-
         public Sprite sprite;
         public Sprite overrideSprite;
-        public Type type = Type.Simple;
-        public bool preserveAspect;
-        public bool fillCenter = true;
-        public FillMethod fillMethod = FillMethod.Radial360;
-        public bool fillClockwise = true;
-        public int fillOrigin;
         [SerializeField]
         private float m_FillAmount = 1f;
 
@@ -555,41 +396,15 @@ namespace UnityEngine.UI
 
         private Sprite activeSprite => overrideSprite != null ? overrideSprite : sprite;
 
-        public override Texture mainTexture => activeSprite != null ? activeSprite.texture : null;
-
-        public override void SetNativeSize()
-        {
-            if (activeSprite != null && rectTransform != null)
-            {
-                rectTransform.anchorMax = rectTransform.anchorMin;
-                rectTransform.sizeDelta = activeSprite.rect.size;
-            }
-        }
-
         public float minWidth => 0f;
         public float preferredWidth => activeSprite == null ? 0f : activeSprite.rect.width;
-        public float flexibleWidth => -1f;
         public float minHeight => 0f;
         public float preferredHeight => activeSprite == null ? 0f : activeSprite.rect.height;
-        public float flexibleHeight => -1f;
         public int layoutPriority => 0;
     }
 
     public class RawImage : MaskableGraphic
     {
-        public Texture texture;
-        public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
-
-        public override Texture mainTexture => texture;
-
-        public override void SetNativeSize()
-        {
-            if (texture != null && rectTransform != null)
-            {
-                rectTransform.anchorMax = rectTransform.anchorMin;
-                rectTransform.sizeDelta = new Vector2(texture.width * uvRect.width, texture.height * uvRect.height);
-            }
-        }
     }
 
     public class Text : MaskableGraphic, ILayoutElement
@@ -597,20 +412,9 @@ namespace UnityEngine.UI
         private static readonly Regex s_RichTextTag = new Regex("</?(b|i|size|color|material|quad)(=[^>]*)?>", RegexOptions.IgnoreCase);
 
         public string text = "";
-        public Font font;
         public int fontSize = 14;
-        public FontStyle fontStyle = FontStyle.Normal;
         public float lineSpacing = 1f;
         public bool supportRichText = true;
-        public TextAnchor alignment = TextAnchor.UpperLeft;
-        public bool alignByGeometry;
-        public bool resizeTextForBestFit;
-        public int resizeTextMinSize = 10;
-        public int resizeTextMaxSize = 40;
-        public HorizontalWrapMode horizontalOverflow = HorizontalWrapMode.Wrap;
-        public VerticalWrapMode verticalOverflow = VerticalWrapMode.Truncate;
-
-        public override Texture mainTexture => null;
 
         private string[] Lines()
         {
@@ -648,19 +452,11 @@ namespace UnityEngine.UI
         public float minHeight => 0f;
 
         public float preferredHeight => Lines().Length * fontSize * lineSpacing * 1.15f;
-        public float flexibleHeight => -1f;
         public int layoutPriority => 0;
     }
 
     public class Selectable : UIBehaviour
     {
-        public enum Transition
-        {
-            None, ColorTint, SpriteSwap, Animation
-        }
-
-        public Transition transition = Transition.ColorTint;
-        public Graphic targetGraphic;
         [SerializeField]
         private bool m_Interactable = true;
 
@@ -669,33 +465,9 @@ namespace UnityEngine.UI
             get => m_Interactable;
             set => m_Interactable = value;
         }
-
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable)
-            {
-                return false;
-            }
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.enabled)
-                {
-                    if (!group.interactable)
-                    {
-                        return false;
-                    }
-                    if (group.ignoreParentGroups)
-                    {
-                        break;
-                    }
-                }
-            }
-            return true;
-        }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -710,94 +482,6 @@ namespace UnityEngine.UI
             get => m_OnClick ?? (m_OnClick = new ButtonClickedEvent());
             set => m_OnClick = value;
         }
-
-        private void Press()
-        {
-            if (IsActive() && IsInteractable())
-            {
-                onClick.Invoke();
-            }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button == PointerEventData.InputButton.Left)
-            {
-                Press();
-            }
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            Press();
-        }
-    }
-
-    public class Toggle : Selectable, IPointerClickHandler
-    {
-        [Serializable]
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        [SerializeField]
-        private bool m_IsOn;
-
-        public bool isOn
-        {
-            get => m_IsOn;
-            set
-            {
-                if (m_IsOn != value)
-                {
-                    m_IsOn = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
-        }
-
-        public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
-            {
-                isOn = !isOn;
-            }
-        }
-    }
-
-    public class Slider : Selectable
-    {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
-        public float minValue;
-        public float maxValue = 1f;
-        public bool wholeNumbers;
-        public SliderEvent onValueChanged = new SliderEvent();
-        [SerializeField]
-        private float m_Value;
-
-        public float value
-        {
-            get => m_Value;
-            set
-            {
-                float v = Mathf.Clamp(value, Math.Min(minValue, maxValue), Math.Max(minValue, maxValue));
-                v = wholeNumbers ? Mathf.Round(v) : v;
-                if (m_Value != v)
-                {
-                    m_Value = v;
-                    onValueChanged.Invoke(v);
-                }
-            }
-        }
-
-        public float normalizedValue => Mathf.InverseLerp(minValue, maxValue, m_Value);
     }
 
     public class InputField : Selectable
@@ -807,15 +491,9 @@ namespace UnityEngine.UI
         {
         }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         public Text textComponent;
         public int characterLimit;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
         [SerializeField]
         private string m_Text = "";
 
@@ -840,27 +518,6 @@ namespace UnityEngine.UI
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class ScrollRect : UIBehaviour
-    {
-        [Serializable]
-        public class ScrollRectEvent : UnityEvent<Vector2>
-        {
-        }
-
-        public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical = true;
-        public Vector2 velocity;
-        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-
-        public void StopMovement()
-        {
-            velocity = Vector2.zero;
-        }
-    }
-
-    [RequireComponent(typeof(RectTransform))]
     public class LayoutElement : UIBehaviour, ILayoutElement
     {
         public bool ignoreLayout { get; set; }
@@ -868,8 +525,6 @@ namespace UnityEngine.UI
         public float minHeight { get; set; } = -1f;
         public float preferredWidth { get; set; } = -1f;
         public float preferredHeight { get; set; } = -1f;
-        public float flexibleWidth { get; set; } = -1f;
-        public float flexibleHeight { get; set; } = -1f;
         public int layoutPriority { get; set; } = 1;
     }
 
@@ -877,9 +532,6 @@ namespace UnityEngine.UI
     public abstract class LayoutGroup : UIBehaviour, ILayoutElement
     {
         public RectOffset padding = new RectOffset();
-        public TextAnchor childAlignment = TextAnchor.UpperLeft;
-
-        protected RectTransform rectTransform => transform as RectTransform;
 
         protected List<RectTransform> rectChildren
         {
@@ -905,18 +557,14 @@ namespace UnityEngine.UI
 
         public virtual float minWidth => padding.horizontal;
         public abstract float preferredWidth { get; }
-        public virtual float flexibleWidth => -1f;
         public virtual float minHeight => padding.vertical;
         public abstract float preferredHeight { get; }
-        public virtual float flexibleHeight => -1f;
         public virtual int layoutPriority => 0;
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         public float spacing;
-        public bool childForceExpandWidth = true;
-        public bool childForceExpandHeight = true;
         public bool childControlWidth = true;
         public bool childControlHeight = true;
 
@@ -961,23 +609,10 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner
-        {
-            UpperLeft, UpperRight, LowerLeft, LowerRight
-        }
-
-        public enum Axis
-        {
-            Horizontal, Vertical
-        }
-
         public enum Constraint
         {
             Flexible, FixedColumnCount, FixedRowCount
         }
-
-        public Corner startCorner = Corner.UpperLeft;
-        public Axis startAxis = Axis.Horizontal;
         public Vector2 cellSize = new Vector2(100f, 100f);
         public Vector2 spacing = Vector2.zero;
         public Constraint constraint = Constraint.Flexible;
@@ -1058,7 +693,7 @@ namespace UnityEngine.UI
     {
         public enum ScaleMode
         {
-            ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize
+            ConstantPixelSize, ScaleWithScreenSize
         }
 
         public enum ScreenMatchMode
@@ -1099,25 +734,12 @@ namespace UnityEngine.UI
     {
         public enum BlockingObjects
         {
-            None = 0, TwoD = 1, ThreeD = 2, All = 3
+            None = 0
         }
 
         public bool ignoreReversedGraphics = true;
         public BlockingObjects blockingObjects = BlockingObjects.None;
         [SerializeField]
         protected LayerMask m_BlockingMask = -1;
-
-        public override Camera eventCamera
-        {
-            get
-            {
-                Canvas c = GetComponent<Canvas>();
-                if (c == null || c.renderMode == RenderMode.ScreenSpaceOverlay || (c.renderMode == RenderMode.ScreenSpaceCamera && c.worldCamera == null))
-                {
-                    return null;
-                }
-                return c.worldCamera != null ? c.worldCamera : Camera.main;
-            }
-        }
     }
 }
