@@ -442,6 +442,8 @@ namespace UnityEngine
 
         public Transform transform => m_gameObject?.m_transform;
 
+        public void SendMessage(string methodName) => m_gameObject.SendMessage(methodName);
+
         public override string name
         {
             get => m_gameObject != null ? m_gameObject.name : base.name;

@@ -197,6 +197,8 @@ namespace UnityEngine
         private bool m_paused;
         private bool m_playOnAwake = true;
 
+        public bool isPlaying => m_playing && !m_paused;
+
         public void Play(bool withChildren = true)
         {
             foreach (ParticleSystem ps in Systems(withChildren))

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
@@ -25,6 +26,8 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
 
         public override int GetHashCode() => m_instanceId;
+
+        public int GetInstanceID() => m_instanceId;
 
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_destroyed;
 
@@ -96,6 +99,8 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
+
+        public static T[] FindObjectsOfType<T>() where T : Object => FindAll(typeof(T), false).Cast<T>().ToArray();
 
         public static Object FindObjectOfType(Type type, bool includeInactive)
         {
