@@ -6,9 +6,4 @@ public class HandstandTortureCom : TortureCom
     {
         
     }
-
-    void Update()
-    {
-        
-    }
 }

@@ -24,12 +24,14 @@ public class PrisonerGoOutPrisonTask : BaseTask
             {
                 EvtDispatcher.Trigger(Events.OnSmokeEff, prisoner.transform.position);
                 Vector3 deadPos = MonoSingleton<CityCom>.inst.prisonerDeadPos.position;
-                GameObject paintiff = MonoSingleton<CityCom>.inst.CreatePlaintiff(prison.outPos.position, false, prisoner.GetCurrentMesh());
-                paintiff.GetComponent<PlaintiffCom>().MoveTo(deadPos, ()=>
-                {
-                    EvtDispatcher.Trigger(Events.DisposePeople, paintiff);
-                });
+                GameObject paintiff = MonoSingleton<CityCom>.inst.CreatePlaintiff(prison.outPos.position, false, prisoner.model.info.normalMeshName);
+                paintiff.GetComponent<PlaintiffCom>().AddTask(new GoToDeadTask(paintiff.GetComponent<PlaintiffCom>(), deadPos));
                 EvtDispatcher.Trigger(Events.DisposePeople, prisoner);
+                CityModel cityModel = DataStatic.player.GetLastCityModel();
+                cityModel.info.prisoners.Remove(prisoner.model.info);
+                cityModel.SetReleasePrisonerNum(cityModel.GetCurrentReleasePrisonerNum() + 1);
+                DataStatic.player.Save();
+                EvtDispatcher.Trigger(Events.OnReleasePrisoner, cityModel.GetCurrentReleasePrisonerNum());
             });
         });
     }

@@ -42,6 +42,7 @@ public class PrisonerGoToDiningTask : BaseTask
     private void AfterEat()
     {
         isFinished = true;
+        chair.Release();
         prisoner.walkAnimName = People.Walk;
         if(prisoner.bowl != null)
         {
