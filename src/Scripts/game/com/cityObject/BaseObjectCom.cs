@@ -2,20 +2,20 @@ using UnityEngine;
 
 public class BaseObjectCom : MonoBehaviour
 {
-    public BasePeopleCom people;
+	public BasePeopleCom people;
 
-    public void Occupy(BasePeopleCom p)
-    {
-        people = p;
-    }
+	public void Occupy(BasePeopleCom p)
+	{
+		people = p;
+	}
 
-    public void Release()
-    {
-        people = null;
-    }
+	public void Release()
+	{
+		people = null;
+	}
 
-    public bool IsOccupied()
-    {
-        return people != null;
-    }
+	public bool IsOccupied()
+	{
+		return people != null;
+	}
 }

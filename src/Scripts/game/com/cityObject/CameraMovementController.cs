@@ -1,19 +1,14 @@
 public class CameraMovementController : MonoSingleton<CameraMovementController>
 {
-    private bool locked;
+	private bool locked;
 
-    public void Lock()
-    {
-        locked = true;
-    }
+	public void Lock()
+	{
+		locked = true;
+	}
 
-    public void Unlock()
-    {
-        locked = false;
-    }
-
-    public bool IsLocked()
-    {
-        return locked;
-    }
+	public void Unlock()
+	{
+		locked = false;
+	}
 }
