@@ -7,8 +7,7 @@ namespace CFramework
 
     public enum eUIMatchType
     {
-        Width,
-        Height
+        Width
     }
 
     public enum eUIEffect
