@@ -31,16 +31,8 @@ namespace CFramework
             StopLoadFromWeb(url);
             webLoads[url] = SupportBehavior.inst.StartCoroutine(Request(webLoads, url, UnityWebRequest.Get(url), progressCb, (req) =>
             {
-                try
-                {
-                    PathUtils.CheckPath(savePath);
-                    File.WriteAllBytes(savePath, req.downloadHandler.data);
-                }
-                catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-                {
-                    errCb?.Invoke(e.Message);
-                    return;
-                }
+                PathUtils.CheckPath(savePath);
+                File.WriteAllBytes(savePath, req.downloadHandler.data);
                 cb?.Invoke(savePath);
             }, errCb));
         }

@@ -12,7 +12,6 @@ public class ProtoManager : IProtoManager
     {
         emfData = new EmfData();
         emfData.status = "ok";
-        emfData.message = "";
         data = new DataSources();
         data.m_BedData = Load("Bed", new BedData().GetData);
         data.m_CapData = Load("Cap", new CapData().GetData);
@@ -34,25 +33,10 @@ public class ProtoManager : IProtoManager
     private List<T> Load<T>(string name, Func<DataRow, T> parse)
     {
         List<T> list = new List<T>();
-        TextAsset asset = Resources.Load<TextAsset>("Text/" + name + "Data");
-        if (asset == null)
-        {
-            emfData.status = "error";
-            emfData.message += "missing Text/" + name + "Data;";
-            Debug.LogError("ProtoManager: missing Text/" + name + "Data");
-            return list;
-        }
-        DataTable table = new DataTable(asset.text);
+        DataTable table = new DataTable(Resources.Load<TextAsset>("Text/" + name + "Data").text);
         for (int i = 0; i < table.Count; i++)
         {
-            try
-            {
-                list.Add(parse(table[i]));
-            }
-            catch (Exception e)
-            {
-                throw new FormatException(name + "Data row " + i + ": " + e.Message, e);
-            }
+            list.Add(parse(table[i]));
         }
         return list;
     }
