@@ -56,6 +56,10 @@ public class CourtTests
         Assert.True(EngineLoop.RunUntil(() => prisoner.GetCurrentState() is PrisonerSleepState, 20f));
         Assert.True(city.court.master.anim.IsPlaying("MasterSitting"));
         Assert.True(EngineLoop.RunUntil(() => soldiers.All(s => !s.IsNotInPosition() && s.IsIdle()), 10f));
+
+        var again = GameHarness.StartCity(keepSave: true);
+        Assert.Single(DataStatic.player.cities[0].info.prisoners);
+        Assert.IsType<PrisonerCom>(((BedCom)again.prison.prisonRooms[0].unlockableObjs[0]).people);
     }
 
     [Fact]

@@ -93,6 +93,7 @@ public class PlayerModel
 		{
 			cm.AddPrisonerInfo(pinfo);
 		}
+		Save();
 	}
 
 	public eRoomId GetRoomTypeById(int roomId)
