@@ -20,7 +20,6 @@ public class PrisonTests
         {
             DataStatic.player.AddPrisonerInfo(PrisonerInfo.GetPrisonerInfo(i / 3, i % 3, true, "prisoner1", "thief" + (i % 2 + 1)));
         }
-        DataStatic.player.Save();
         var cityCom = GameHarness.StartCity(keepSave: true);
         var prisoners = cityCom.prison.peoples.Cast<PrisonerCom>().ToArray();
         Assert.Equal(count, prisoners.Length);
