@@ -71,6 +71,10 @@ public class UGUIProgressBarCom : MonoBehaviour
             {
                 numberTxt.gameObject.SetActive(false);
             }
+            else
+            {
+                numberTxt.gameObject.SetActive(true);
+            }
         }
         targetProgress = Mathf.Clamp(float.Parse(v.ToString("0.00")),0,1);
         if(currentProgress!=targetProgress)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,6 +21,12 @@ public class CourtTests
         Assert.True(EngineLoop.RunUntil(() => city.queue.peoples.Count >= 2, 20f));
         Assert.Equal(1, city.queue.peoples[0].evt.GetId());
         Assert.IsType<CriminalCom>(city.queue.peoples[1]);
+
+        var alone = new EvtModel(new EvtData { CriminalModel = "thief1", PlaintiffModel = "" });
+        typeof(CityCom).GetMethod("AddPlaintiffByEvt", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(city, new object[] { alone });
+        var criminal = Assert.IsType<CriminalCom>(city.GetLastCreatedPeople());
+        EngineLoop.Step(0.02f);
+        Assert.NotNull(criminal.GetCurrentTask());
     }
 
     [Fact]
@@ -82,6 +89,13 @@ public class CourtTests
         Assert.True(EngineLoop.RunUntil(() => city.queue.IsInsde(criminal) || city.court.onCourtPeople == criminal, 5f));
         Assert.True(EngineLoop.RunUntil(() => !captor.isWorking, 20f));
         Assert.Contains(captor, city.captorRoom.captors);
+
+        city.captorRoom.captors.ForEach(c => c.SetIsWorking(true));
+        var late = city.CreatePlaintiff(city.court.standingPos.position, false, "man1").GetComponent<PlaintiffCom>();
+        city.court.onCourtPeople = late;
+        city.court.PeopleGoToCaptor();
+        EngineLoop.Step(0.02f);
+        Assert.IsType<GoToDeadTask>(late.GetCurrentTask());
     }
 
     [Fact]

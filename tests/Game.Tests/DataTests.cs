@@ -59,7 +59,7 @@ public class DataTests
     [Fact]
     public void DataRowPullsTypedValuesInOrderAndRejectsBadInput()
     {
-        var table = new DataTable("//a\tb\r\n7\t2.5\t1,-2\t0.5,1\tx,y\t1\t9000000000\t200\tDiningHall\r\n\n");
+        var table = new DataTable("//a\tb\r\n7\t2.5\t1,-2\t0.5,1\tx,y\t1\t9000000000\t200\tDiningHall\r\n\r\n\n");
         DataRow r = Assert.Single(table);
         Assert.Equal(7, r.Pull(0));
         Assert.Equal(2.5f, r.Pull(0f));

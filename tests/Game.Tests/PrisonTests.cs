@@ -104,6 +104,7 @@ public class PrisonTests
         Assert.Equal("不知道", second.bubbleTxt.text);
         Assert.NotEqual(first.realPos, second.realPos);
         Assert.Contains(second.realPos, p.Select(x => x.transform.position));
+        Find<PrisonRoomCom>("Prison/PrisonRoom2").StartTalkBetweenTwoPrisoners();
     }
 
     [Fact]
@@ -141,5 +142,15 @@ public class PrisonTests
         Assert.True(Asleep(p[5]));
         Assert.True(EngineLoop.RunUntil(() => p.Skip(1).All(Asleep), 80f), "not all back from dining");
         Assert.All(chairs, c => Assert.False(c.IsOccupied()));
+
+        var chili = Find<ChiliTortureCom>("Prison/TortureRoom/Chili");
+        var pepper = chili.chiliGos[0];
+        chili.smokeEff = null;
+        Send("Prison", "AllPrisonerGoToTorture");
+        Assert.True(EngineLoop.RunUntil(() => chili.isTorturing, 5f));
+        EngineLoop.RunFor(1f);
+        Assert.False(pepper.activeSelf);
+        Assert.Equal("Pepper(Clone)", p[2].rightHand.GetChild(p[2].rightHand.childCount - 1).name);
+        Assert.True(EngineLoop.RunUntil(() => chili.people == null && pepper.activeSelf, 30f), "second chili torture did not end");
     }
 }

@@ -118,6 +118,9 @@ public class RedPointTests
             RedPointHandler.UnRegister("Bag/Item");
             Assert.Equal("", RedPointHandler.GetPath(item));
             Assert.Equal(new[] { "Not right path!" }, errors);
+            RedPointHandler.TriggerRed("Bag/Other", eRedPointType.Red);
+            RedPointHandler.TriggerRed("Bag/Other", eRedPointType.None);
+            Assert.True(RedPointHandler.IsNodeRed("Bag"));
         }
         finally
         {

@@ -30,6 +30,7 @@ public class RoomTests
         EngineLoop.Step(0.02f);
         var unlock = Mgr.uiMgr.Get<UnlockPanel>();
         Assert.NotNull(unlock);
+        Assert.Equal("10000", unlock.m_panel.CoinTxt.text);
         Assert.Null(Mgr.uiMgr.Get<UpgradePanel>());
 
         DataStatic.player.SetCoin(9999);
@@ -94,6 +95,10 @@ public class RoomTests
         Assert.False(ui.unlockBtn.gameObject.activeSelf);
         Assert.False(ui.upgradeBtn.gameObject.activeSelf);
         Assert.True(room.unlockableObjs[2].levels[2].activeSelf);
+        Click(ui.HireBtn.inactiveBtn);
+        Assert.True(ui.hireContainer.activeSelf && !ui.upgradeContainer.activeSelf);
+        Click(ui.UpgradeTabBtn.inactiveBtn);
+        Assert.True(ui.upgradeContainer.activeSelf && !ui.hireContainer.activeSelf);
 
         Click(ui.CloseBtn);
         EngineLoop.RunFor(1f);
@@ -131,6 +136,10 @@ public class RoomTests
         player.UpgradeItem(301, 0, 1);
         player.UpgradeItem(201, 0, 4);
         Assert.Equal(new[] { 0, 1 }, player.GetLastCityModel().GetDiningHallById(0).GetObjLvs());
+        var fresh = new PlayerInfo();
+        fresh.InitDefault();
+        PlayerModel.GetPlayer(fresh).UpgradeItem(301, 0, 1);
+        Assert.Equal(new[] { 0, 0 }, DicStatic.GetDiningHallById(301).InitObjs);
         Assert.Equal(new[] { 0, 0, 0, 0, 1 }, player.GetLastCityModel().GetTortureRoomById(0).GetObjLvs());
     }
 }

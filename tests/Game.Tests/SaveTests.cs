@@ -181,7 +181,7 @@ public class SaveTests
 
         EditRecord(r =>
         {
-            r.lastWatchADTime = Ago(72);
+            r.lastWatchADTime = TimeUtils.GetDateTimeStr(DateTime.Today.AddHours(-3));
             r.watchVideoNumToday = 5;
             r.installGameDate = Ago(24 * 3 + 1);
             r.lastLeaveGameDate = Ago(1.5);
@@ -198,7 +198,7 @@ public class SaveTests
         Assert.Equal(3, model.GetInstallDays());
         Assert.Equal(90, model.GetOfflineMins());
         var info = Mgr.saveMgr.Load<PlayerRecordInfo>();
-        info.lastWatchADTime = Ago(72);
+        info.lastWatchADTime = TimeUtils.GetDateTimeStr(DateTime.Today.AddHours(-3));
         info.lastLeaveGameDate = TimeUtils.GetDateTimeStr(DateTime.Now.AddHours(1));
         model = PlayerRecordModel.GetPlayerRecord(info);
         Assert.Equal(0, model.GetOfflineMins());

@@ -34,6 +34,7 @@ public class UiTests
         EngineLoop.Step(0.02f);
         Assert.Null(Mgr.uiMgr.Get<MainPanel>());
         Assert.True(main.m_go == null);
+        EvtDispatcher.Trigger(Events.OnTalkBubble, "a", Vector3.zero, 1f);
         Assert.Equal(6, Order(Mgr.uiMgr.Add<MainPanel>()));
 
         top.isSystemUI = true;
@@ -52,6 +53,8 @@ public class UiTests
         EngineLoop.Step(0.02f);
         Assert.Null(Mgr.uiMgr.Get<TopPanel>());
         Assert.True(top.m_go == null);
+        EvtDispatcher.Trigger(Events.OnCoinChange, 5);
+        Assert.NotEqual("5", top.m_panel.CoinNumTxt.text);
     }
 
     [Fact]

@@ -84,6 +84,7 @@ namespace CFramework
             }
             progressCb?.Invoke(1);
             callback(req);
+            req.Dispose();
         }
     }
 }

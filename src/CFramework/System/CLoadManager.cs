@@ -33,6 +33,7 @@ namespace CFramework
             {
                 PathUtils.CheckPath(savePath);
                 File.WriteAllBytes(savePath, req.downloadHandler.data);
+                req.Dispose();
                 cb?.Invoke(savePath);
             }, errCb));
         }
@@ -125,6 +126,7 @@ namespace CFramework
             if (!string.IsNullOrEmpty(req.error))
             {
                 errCb?.Invoke(req.error);
+                req.Dispose();
                 yield break;
             }
 

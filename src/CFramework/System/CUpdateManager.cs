@@ -71,7 +71,7 @@ namespace CFramework
                 {
                     var lines = System.Text.Encoding.UTF8.GetString(((UnityWebRequest)obj).downloadHandler.data)
                         .Split('\n');
-                    string date = System.DateTime.Now.ToString("yyyymmddhhmmss");
+                    string date = System.DateTime.Now.ToString("yyyyMMddHHmmss");
                     var UpdataFiles = new List<UpdateFile>();
                     for (int i = 0; i < lines.Length; i++)
                     {

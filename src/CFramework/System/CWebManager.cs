@@ -58,11 +58,12 @@ namespace CFramework
             }
             else
             {
-                if (req.responseCode == 200)
+                if (req.responseCode >= 200 && req.responseCode < 300)
                 {
                     cb(req.downloadHandler.text);
                 }
             }
+            req.Dispose();
         }
         public bool RemoteCertificateValidationCallback(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {

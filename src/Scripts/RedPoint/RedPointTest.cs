@@ -25,7 +25,7 @@ public class RedPointTest : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Q))
+        if (Input.GetKeyDown(KeyCode.Q) && testPnl != null)
         {
             root = testPnl.transform.parent;
             Destroy(testPnl);

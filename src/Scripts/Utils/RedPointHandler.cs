@@ -40,7 +40,10 @@ public class RedPointHandler
 
     public static void UnRegister(string path)
     {
-        nodeDic.Remove(path);
+        if (nodeDic.ContainsKey(path))
+        {
+            nodeDic[path].reciever = null;
+        }
     }
 
     //刷新全红点状态

@@ -62,7 +62,7 @@ public class PrisonRoomCom : BaseUnlockRoomCom
     public void StartTalkBetweenTwoPrisoners() {
         List<BedCom> beds = GetUsedBeds();
         BedCom bed1 = RandomUtils.GetRand<BedCom>(beds);
-        PrisonerCom p1 = (PrisonerCom)(bed1.people);
+        PrisonerCom p1 = (PrisonerCom)(bed1?.people);
         if (beds.Count > 1)
         {
             beds.Remove(bed1);

@@ -9,7 +9,7 @@ public class PlayerStatic
         PlayerRecordInfo pinfo = Mgr.saveMgr.Load<PlayerRecordInfo>();
         pinfo.rewardVideoWatchedNum += 1;
         DateTime lastDate = TimeUtils.GetDateTime(pinfo.lastWatchADTime);
-        if (TimeUtils.GetTimeSub(DateTime.Now, lastDate).Days > 1)
+        if (lastDate.Date != DateTime.Today)
         {
             pinfo.watchVideoNumToday = 1;
         }

@@ -20,7 +20,7 @@ public class PlayerRecordModel
     {
         info.rewardVideoWatchedNum += 1;
         DateTime lastDate = TimeUtils.GetDateTime(info.lastWatchADTime);
-        if (TimeUtils.GetTimeSub(DateTime.Now, lastDate).Days > 1)
+        if (lastDate.Date != DateTime.Today)
         {
             info.watchVideoNumToday = 1;
         }

@@ -79,7 +79,7 @@ public class DataTable : List<DataRow>
 		string[] lines = data.Split('\n');
 		for (int i = 0; i < lines.Length; ++i)
 		{
-			if (!lines[i].StartsWith("//") && !string.IsNullOrEmpty(lines[i]))
+			if (!lines[i].StartsWith("//") && !string.IsNullOrEmpty(lines[i].Trim()))
 			{
 				this.Add(new DataRow(lines[i].Trim()));
 			}

@@ -78,7 +78,7 @@ public class BinStream
 	{
 		byte[] arrByte = new byte[_len];
 		byte[] t = Encoding.UTF8.GetBytes(s);
-		Array.Copy(t, arrByte, t.Length);
+		Array.Copy(t, arrByte, Math.Min(t.Length, _len));
 		return arrByte;
 	}
 

@@ -13,7 +13,7 @@ public class DiningHallInfo : BaseSaveInfo {
         DiningHallData data = DicStatic.GetDiningHallById(dataIndex);
 
         if (objLvs.Length == 0) {
-            objLvs = data.InitObjs;
+            objLvs = (int[])data.InitObjs.Clone();
         }
     }
 }

@@ -57,7 +57,7 @@ public class EvtModel {
     public string GetRightSelect(string[] selects) {
         for (int i = 0; i < selects.Length; i++) {
             if (selects[i].Trim().StartsWith("1")) {
-                return selects[i].Substring(1);
+                return selects[i].Trim().Substring(1);
             }
         }
         Debug.Log("NULL::" + selects.ToString());
@@ -68,7 +68,7 @@ public class EvtModel {
     public string GetWrongSelect(string[] selects) {
         for (int i = 0; i < selects.Length; i++) {
             if (selects[i].Trim().StartsWith("0")) {
-                return selects[i].Substring(1);
+                return selects[i].Trim().Substring(1);
             }
         }
         Debug.Log("NULL::" + selects.ToString());

@@ -33,10 +33,15 @@ public class ChiliTortureCom : TortureCom
     public override void OnEndTorture()
     {
         base.OnEndTorture();
-        smokeEff.Stop(true);
-        chiliGos[level].SetActive(true);
-        otherChiliGo.SetActive(false);
-        otherChiliGo.transform.SetParent(null);
+        if(smokeEff != null) smokeEff.Stop(true);
+        if (otherChiliGo != null)
+        {
+            chiliGos[level].SetActive(true);
+            otherChiliGo.SetActive(false);
+            otherChiliGo.transform.SetParent(null);
+            Destroy(otherChiliGo);
+            otherChiliGo = null;
+        }
         render = people.head.GetComponent<Renderer>();
         render.materials[0].DOColor(Color.white, 2f);
     }

@@ -27,6 +27,10 @@ public class GoToCaptorTask : BaseTask
             captor.SetIsWorking(true);
             people.MoveTo(captor.GetFrontPos());
         }
+        else
+        {
+            people.GoBackToBirthPosAndDie();
+        }
     }
 
     public override void ExcuteInGap()

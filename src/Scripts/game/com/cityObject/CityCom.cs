@@ -191,6 +191,11 @@ public class CityCom : MonoSingleton<CityCom>
 		}
 		criminalCom.evt = evt;
 		gameObject2.SetActive(value: true);
+		if (plaintiffCom == null)
+		{
+			SetPeopleAsCriminal(criminalCom, evt);
+			return;
+		}
 		plaintiffCom.follower = criminalCom;
 		SupportBehavior.inst.AddCbAfter(1f, delegate
 		{

@@ -41,6 +41,7 @@ public class MainPanel : CFramework.UIObject
 
     public override void Close()
     {
+        DisposeEvts();
         base.Close();
     }
 

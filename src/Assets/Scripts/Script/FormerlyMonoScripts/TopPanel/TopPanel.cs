@@ -83,6 +83,7 @@ public class TopPanel : CFramework.UIObject
 
     public override void Close()
     {
+        DisposeEvts();
         base.Close();
     }
 }

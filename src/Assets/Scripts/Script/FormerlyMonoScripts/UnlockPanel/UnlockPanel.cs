@@ -38,6 +38,7 @@ public class UnlockPanel : CFramework.UIObject
                 panel.queueId = queueId;
                 break;
         }
+        panel.m_panel.CoinTxt.text = panel.unlockPrice.ToString();
     }
 
     private void OnClickUnlock()

@@ -111,11 +111,13 @@ public class UpgradePanel : CFramework.UIObject
     private void SwitchToUpgradeContainer()
     {
         m_panel.upgradeContainer.SetActive(true);
+        m_panel.hireContainer.SetActive(false);
     }
 
     private void SwitchToHireContainer()
     {
         m_panel.hireContainer.SetActive(true);
+        m_panel.upgradeContainer.SetActive(false);
     }
 
     private void OnClickUnlock()
@@ -152,6 +154,7 @@ public class UpgradePanel : CFramework.UIObject
     public override void Close()
     {
         onCloseCb?.Invoke();
+        DisposeEvt();
         base.Close();
     }
 }
