@@ -136,10 +136,11 @@ public class RoomTests
         player.UpgradeItem(301, 0, 1);
         player.UpgradeItem(201, 0, 4);
         Assert.Equal(new[] { 0, 1 }, player.GetLastCityModel().GetDiningHallById(0).GetObjLvs());
+        Assert.Equal(new[] { 0, 0, 0, 0, 1 }, player.GetLastCityModel().GetTortureRoomById(0).GetObjLvs());
+
         var fresh = new PlayerInfo();
         fresh.InitDefault();
         PlayerModel.GetPlayer(fresh).UpgradeItem(301, 0, 1);
         Assert.Equal(new[] { 0, 0 }, DicStatic.GetDiningHallById(301).InitObjs);
-        Assert.Equal(new[] { 0, 0, 0, 0, 1 }, player.GetLastCityModel().GetTortureRoomById(0).GetObjLvs());
     }
 }
