@@ -76,7 +76,7 @@ namespace UnityEngine.AI
             Vector3 pos = transform.position;
             Vector3 to = m_destination - pos;
             float distance = to.magnitude;
-            if (!m_running || !m_hasPath || isStopped || !updatePosition || dt <= 0f || distance <= stoppingDistance || distance < 1e-5f)
+            if (!m_running || !m_hasPath || isStopped || !updatePosition || dt <= 0f || distance <= stoppingDistance || distance < Vector3.kEpsilon)
             {
                 velocity = Vector3.zero;
                 return;

@@ -163,16 +163,16 @@ public class LibraryTests
     public void EffectsGoBackToThePoolAndHoldOnToolWaits()
     {
         GameHarness.InitManagers();
-        GameObject smoke = Mgr.effectMgr.CreateEffect("smokeeff", new Vector3(1, 2, 3), true, 1f);
+        GameObject smoke = Mgr.effectMgr.CreateEffect(Effects.SMOKE_EFF, new Vector3(1, 2, 3), true, 1f);
         Assert.True(smoke.activeSelf);
         Assert.Equal(new Vector3(1, 2, 3), smoke.transform.position);
         EngineLoop.RunFor(0.9f);
         Assert.True(smoke.activeSelf);
         EngineLoop.RunFor(0.2f);
         Assert.False(smoke.activeSelf);
-        Assert.Same(smoke, Mgr.effectMgr.CreateEffect("smokeeff", Vector3.one, false));
+        Assert.Same(smoke, Mgr.effectMgr.CreateEffect(Effects.SMOKE_EFF, Vector3.one, false));
         Assert.True(smoke.activeSelf);
-        Assert.NotSame(smoke, Mgr.effectMgr.CreateEffect("smokeeff", Vector3.one, false));
+        Assert.NotSame(smoke, Mgr.effectMgr.CreateEffect(Effects.SMOKE_EFF, Vector3.one, false));
         Mgr.effectMgr.DestroyEffect(smoke);
         Assert.False(smoke.activeSelf);
         Assert.Null(Mgr.effectMgr.CreateEffect("nosuch", Vector3.one, true));

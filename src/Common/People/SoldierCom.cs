@@ -6,8 +6,8 @@ public class SoldierCom : BasePeopleCom
 
     public override void InitAnimName()
     {
-        walkAnimName = "SoldierWalk";
-        idleAnimName = "SoldierStand";
+        walkAnimName = Soldier.Walk;
+        idleAnimName = Soldier.Stand;
     }
 
     public void FollowPrisonerGoTo(Vector3 p)

@@ -5,9 +5,9 @@ public class Radar : MathPath {
     public float m_yspeed;
     public float m_xspeed;
     public float m_zspeed;
-    public float G = 10f;
+    public float G = GRAVITY;
     //弹体飞行路线是抛物线
-    public Radar(Vector3 start, Vector3 end, float time, float g = 10f) {
+    public Radar(Vector3 start, Vector3 end, float time, float g = GRAVITY) {
         m_start = start;
         m_end = end;
         m_time = time;

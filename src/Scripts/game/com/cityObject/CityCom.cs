@@ -294,7 +294,7 @@ public class CityCom : MonoSingleton<CityCom>
 	private void OnSmokeEff(object[] args)
 	{
 		Vector3 position = (Vector3)args[0];
-		Mgr.effectMgr.CreateEffect("smokeeff", position, autoDestroy: true, 2f);
+		Mgr.effectMgr.CreateEffect(Effects.SMOKE_EFF, position, autoDestroy: true, 2f);
 	}
 
 	public void CameraFocusTo(Transform cameraFocusPos, bool focus)
