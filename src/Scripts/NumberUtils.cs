@@ -48,8 +48,7 @@ public static class NumberUtils
         var result = Mathf.Pow(n, x);
         if (result != float.PositiveInfinity)
         {
-            var temp = Mathf.Pow(n, x);
-            return new BigInteger(temp);
+            return new BigInteger(result);
         }
         var temp1 = x;
         var temp2 = 0;

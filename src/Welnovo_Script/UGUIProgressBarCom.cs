@@ -42,7 +42,6 @@ public class UGUIProgressBarCom : MonoBehaviour
 
     void InitFG()
     {
-        var defaultPos = fg.rectTransform.localPosition;
         if(directionType == eProgressDirection.Horizontal_LeftToRight)
         {
             fg.rectTransform.pivot = new Vector2(0,0.5f);

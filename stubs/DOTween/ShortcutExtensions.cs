@@ -106,9 +106,7 @@ namespace DG.Tweening
 
         public static TweenerCore<string> DOText(this Text target, string endValue, float duration)
         {
-            string end = endValue ?? "";
-            TweenerCore<string> tw = DOTween.Make<string>(() => target.text ?? "", v => target.text = v, end, duration, TypeText, null);
-            return Target(tw, target);
+            return Target(DOTween.Make<string>(() => target.text ?? "", v => target.text = v, endValue ?? "", duration, TypeText, null), target);
         }
 
         private static string TypeText(string start, string end, float t)

@@ -267,8 +267,7 @@ namespace DG.Tweening
 
         internal static void Update(float dt, float unscaledDt)
         {
-            Tween[] snapshot = tweens.ToArray();
-            foreach (Tween t in snapshot)
+            foreach (Tween t in tweens.ToArray())
             {
                 if (!t.active || !t.isPlaying)
                 {

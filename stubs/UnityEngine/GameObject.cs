@@ -33,7 +33,7 @@ namespace UnityEngine
             s_all.Add(this);
         }
 
-        internal static GameObject Detached(string name) => new GameObject(name, (SceneData)null);
+        internal static GameObject Detached(string name) => new GameObject(name, null);
 
         public Transform transform => m_transform;
 

@@ -260,7 +260,7 @@ namespace UnityEngine
             }
             string compName = member.Substring(0, dot);
             string field = member.Substring(dot + 1);
-            object target = compName == "GameObject" ? go : (object)go.GetComponent(ComponentType(compName, line));
+            object target = compName == "GameObject" ? go : go.GetComponent(ComponentType(compName, line));
             if (target == null)
             {
                 throw new FormatException($"View line '{line}': '{go.name}' has no {compName}.");

@@ -129,7 +129,7 @@ public class UiTests
         EngineLoop.Step(0.02f);
         Assert.Null(Mgr.uiMgr.Get<SearchPanel>());
         Assert.True(search.m_go == null);
-        Assert.DoesNotContain((System.Action)search.OnUpdate, SupportBehavior.inst.m_onUpdate);
+        Assert.DoesNotContain(search.OnUpdate, SupportBehavior.inst.m_onUpdate);
     }
 
     [Fact]

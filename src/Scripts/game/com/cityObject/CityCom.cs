@@ -288,7 +288,6 @@ public class CityCom : MonoSingleton<CityCom>
 
 	private void OnTodayMin(object[] args)
 	{
-		_ = (DayTime)args[0];
 	}
 
 	private void OnSmokeEff(object[] args)

@@ -80,7 +80,6 @@ public class CourtCom : MonoBehaviour
 
 	public void OnTodayTimeFly(object[] args)
 	{
-		_ = (DayTime)args[0];
 		if (!MonoSingleton<ClockCom>.inst.IsWorkingTime(Const.GetCourtWorkingTime()))
 		{
 			if (isWorkingTime)
@@ -224,10 +223,6 @@ public class CourtCom : MonoBehaviour
 					courtPanel.InitEvt(evtModel);
 					courtPanel.onReleaseCb = OnReleaseCriminal;
 					courtPanel.onSendToPrisonCb = OnSendPeopleToPrison;
-				}
-				else
-				{
-					_ = people as CriminalCom;
 				}
 			});
 		}

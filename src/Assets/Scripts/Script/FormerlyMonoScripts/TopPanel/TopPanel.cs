@@ -48,7 +48,6 @@ public class TopPanel : CFramework.UIObject
 
     private void OnReleasePrisoner(object[] args)
     {
-        var num = (int)args[0];
         SetReleasePrisonerLack();
     }
 
@@ -57,7 +56,7 @@ public class TopPanel : CFramework.UIObject
         var MaxPrisonerNum = DataStatic.player.GetLastCityMaxReleasePrisonerRequestNum();
         var leftPrisonerNum = DataStatic.player.GetLastCityCurrentReleasePrisonerNum();
 
-        var process = MaxPrisonerNum == 0 || leftPrisonerNum == 0 ? 0 : (float)leftPrisonerNum / (float)MaxPrisonerNum;
+        var process = MaxPrisonerNum == 0 || leftPrisonerNum == 0 ? 0 : (float)leftPrisonerNum / MaxPrisonerNum;
 
         m_panel.ProgressBGImg.fillAmount = process;
 

@@ -61,7 +61,7 @@ public class UpgradePanel : CFramework.UIObject
         m_panel.itemUnlockPriceTxt.text = currentUpgradeModel.GetUnlockCost().ToString();
         m_panel.itemUpgradePriceTxt.text = currentUpgradeModel.GetUpgradeCost().ToString();
         m_panel.itemIcon.sprite = currentUpgradeModel.GetItemIcon();
-        m_panel.itemLevelProgressImg.fillAmount = (float)currentUpgradeModel.GetCurrentLv() / (float)currentUpgradeModel.GetMaxLv();
+        m_panel.itemLevelProgressImg.fillAmount = (float)currentUpgradeModel.GetCurrentLv() / currentUpgradeModel.GetMaxLv();
         EnableUpgradeBtn(currentUpgradeModel.GetCurrentLv() >= 0, model.upgradeDatas.Count, model.level);
 
         if (currentUpgradeModel.GetCurrentLv() < 0)
