@@ -40,8 +40,8 @@ public class LibraryTests
         Assert.Equal(-1f, radar.GetSecAroundY(7f));
         Assert.Equal(Vector3.zero, radar.GetPointAroundY(7f));
 
-        MathPath line = new Radar(Vector3.zero, new Vector3(0, 0, 10), 5f);
-        Assert.Equal(2.5f, line.GetCurrentPathLastSec(5f), 3);
+        MathPath path = new Radar(Vector3.zero, new Vector3(0, 0, 10), 5f);
+        Assert.Equal(2.5f, path.GetCurrentPathLastSec(5f), 3);
         var logs = new List<string>();
         Application.LogCallback log = (m, s, t) => logs.Add(m);
         Application.logMessageReceived += log;

@@ -257,17 +257,17 @@ public class UiTests
     public void TextAutosizeCapsItsWidthAndDontMoveKeepsItsPlace()
     {
         GameHarness.Reset();
-        var text = Build("label : RectTransform Text ContentSizeFitter TextAutosizeCom | Text.fontSize=20; ContentSizeFitter.horizontalFit=PreferredSize; TextAutosizeCom.maxWidth=100")
+        var autosize = Build("label : RectTransform Text ContentSizeFitter TextAutosizeCom | Text.fontSize=20; ContentSizeFitter.horizontalFit=PreferredSize; TextAutosizeCom.maxWidth=100")
             .GetComponent<TextAutosizeCom>();
-        var rect = (RectTransform)text.transform;
-        text.textCom.text = "ab";
+        var rect = (RectTransform)autosize.transform;
+        autosize.textCom.text = "ab";
         EngineLoop.Step(0.02f);
         Assert.Equal(20f, rect.sizeDelta.x);
-        text.textCom.text = "需改造一百二十人";
+        autosize.textCom.text = "需改造一百二十人";
         EngineLoop.Step(0.02f);
         Assert.Equal(100f, rect.sizeDelta.x);
-        Assert.Equal(ContentSizeFitter.FitMode.Unconstrained, text.GetComponent<ContentSizeFitter>().horizontalFit);
-        text.textCom.text = "ab";
+        Assert.Equal(ContentSizeFitter.FitMode.Unconstrained, autosize.GetComponent<ContentSizeFitter>().horizontalFit);
+        autosize.textCom.text = "ab";
         EngineLoop.Step(0.02f);
         Assert.Equal(100f, rect.sizeDelta.x);
 

@@ -137,7 +137,7 @@ namespace CFramework
             e.transform.SetParent(r.transform);
         }
         
-        public virtual T Add<T>(bool playSound = true) where T : UIObject, new()
+        public virtual T Add<T>(bool isCache = true) where T : UIObject, new()
         {
             for (var i = 0; i < m_currentUI.Count; i++)
             {

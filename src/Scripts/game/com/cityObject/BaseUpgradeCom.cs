@@ -13,7 +13,7 @@ public class BaseUpgradeCom : BaseObjectCom
 
 	public void SetLv(int lv)
 	{
-		bool num = level != lv && lv > -1;
+		bool levelChanged = level != lv && lv > -1;
 		level = lv;
 		for (int i = 0; i < levels.Count; i++)
 		{
@@ -27,7 +27,7 @@ public class BaseUpgradeCom : BaseObjectCom
 				MonoSingleton<MatPoolCom>.inst.SwitchAllChildrenObjMatToNormal(levels[i]);
 			}
 		}
-		if (num && level > -1 && level < levels.Count)
+		if (levelChanged && level > -1 && level < levels.Count)
 		{
 			Mgr.effectMgr.CreateEffect("UpgradeSmoke", levels[level].transform.position + new Vector3(0f, 1.5f, 0f), autoDestroy: true, 2f);
 			levels[level].transform.position += new Vector3(0f, 2f, 0f);

@@ -147,18 +147,18 @@ public class CityCom : MonoSingleton<CityCom>
 
 	public GameObject CreatePlaintiff(Vector3 pos, bool isRandom, string meshName = "")
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(peoplePrefab, pos, Quaternion.identity);
-		PlaintiffCom component = gameObject.GetComponent<PlaintiffCom>();
+		GameObject plaintiffGo = UnityEngine.Object.Instantiate(peoplePrefab, pos, Quaternion.identity);
+		PlaintiffCom plaintiffCom = plaintiffGo.GetComponent<PlaintiffCom>();
 		if (isRandom)
 		{
-			component.RandomSelectMesh();
+			plaintiffCom.RandomSelectMesh();
 		}
 		else
 		{
-			component.SetMeshName(meshName);
+			plaintiffCom.SetMeshName(meshName);
 		}
-		gameObject.SetActive(value: true);
-		return gameObject;
+		plaintiffGo.SetActive(value: true);
+		return plaintiffGo;
 	}
 
 	private void AddPlaintiffByEvt(EvtModel evt)
@@ -168,8 +168,8 @@ public class CityCom : MonoSingleton<CityCom>
 		PlaintiffCom plaintiffCom = null;
 		if (!string.IsNullOrEmpty(plaintiffModelStr))
 		{
-			GameObject gameObject = CreatePlaintiff(passerBirthPos.position, plaintiffModelStr.IndexOf("random") >= 0, plaintiffModelStr);
-			plaintiffCom = gameObject.GetComponent<PlaintiffCom>();
+			GameObject plaintiffGo = CreatePlaintiff(passerBirthPos.position, plaintiffModelStr.IndexOf("random") >= 0, plaintiffModelStr);
+			plaintiffCom = plaintiffGo.GetComponent<PlaintiffCom>();
 			plaintiffCom.evt = evt;
 			peoples.Add(plaintiffCom);
 			SetPeopleAsPlaintiff(plaintiffCom);
@@ -178,8 +178,8 @@ public class CityCom : MonoSingleton<CityCom>
 		{
 			return;
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(criminalPrefab, passerBirthPos.position, Quaternion.identity);
-		CriminalCom criminalCom = gameObject2.GetComponent<CriminalCom>();
+		GameObject criminalGo = UnityEngine.Object.Instantiate(criminalPrefab, passerBirthPos.position, Quaternion.identity);
+		CriminalCom criminalCom = criminalGo.GetComponent<CriminalCom>();
 		peoples.Add(criminalCom);
 		if (criminalModelStr.IndexOf("random") >= 0)
 		{
@@ -190,7 +190,7 @@ public class CityCom : MonoSingleton<CityCom>
 			criminalCom.SetMeshName(criminalModelStr);
 		}
 		criminalCom.evt = evt;
-		gameObject2.SetActive(value: true);
+		criminalGo.SetActive(value: true);
 		if (plaintiffCom == null)
 		{
 			SetPeopleAsCriminal(criminalCom, evt);
@@ -260,25 +260,25 @@ public class CityCom : MonoSingleton<CityCom>
 	{
 		EvtModel evt = (EvtModel)args[0];
 		Vector3 position = (Vector3)args[1];
-		GameObject gameObject = UnityEngine.Object.Instantiate(criminalPrefab, position, Quaternion.identity);
-		peoples.Add(gameObject.GetComponent<CriminalCom>());
-		gameObject.transform.position = position;
-		gameObject.SetActive(value: true);
-		gameObject.GetComponent<CriminalCom>().RandomSelectMesh();
-		SetPeopleAsCriminal(gameObject.GetComponent<BasePeopleCom>(), evt);
+		GameObject criminalGo = UnityEngine.Object.Instantiate(criminalPrefab, position, Quaternion.identity);
+		peoples.Add(criminalGo.GetComponent<CriminalCom>());
+		criminalGo.transform.position = position;
+		criminalGo.SetActive(value: true);
+		criminalGo.GetComponent<CriminalCom>().RandomSelectMesh();
+		SetPeopleAsCriminal(criminalGo.GetComponent<BasePeopleCom>(), evt);
 	}
 
 	private void CreatePrisoner(object[] args)
 	{
 		Vector3 position = (Vector3)args[0];
 		PrisonerInfo info = (PrisonerInfo)args[1];
-		GameObject gameObject = UnityEngine.Object.Instantiate(prisonerPrefab, position, Quaternion.identity);
-		peoples.Add(gameObject.GetComponent<PrisonerCom>());
-		gameObject.transform.position = position;
-		gameObject.SetActive(value: true);
-		gameObject.GetComponent<PrisonerCom>().SetModel(new PrisonerModel(info));
-		gameObject.GetComponent<PrisonerCom>().SetMeshName(info.prisonerMeshName);
-		prison.peoples.Add(gameObject.GetComponent<PrisonerCom>());
+		GameObject prisonerGo = UnityEngine.Object.Instantiate(prisonerPrefab, position, Quaternion.identity);
+		peoples.Add(prisonerGo.GetComponent<PrisonerCom>());
+		prisonerGo.transform.position = position;
+		prisonerGo.SetActive(value: true);
+		prisonerGo.GetComponent<PrisonerCom>().SetModel(new PrisonerModel(info));
+		prisonerGo.GetComponent<PrisonerCom>().SetMeshName(info.prisonerMeshName);
+		prison.peoples.Add(prisonerGo.GetComponent<PrisonerCom>());
 	}
 
 	public BasePeopleCom GetLastCreatedPeople()

@@ -201,9 +201,9 @@ public class CourtCom : MonoBehaviour
 
 	public void SwitchPeopleLayerToSearch(bool switchToSearch)
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("SearchCamera");
-		gameObject.GetComponent<Camera>().enabled = switchToSearch;
-		gameObject.GetComponent<Camera>().orthographicSize = Camera.main.orthographicSize;
+		GameObject searchCamera = GameObject.FindGameObjectWithTag("SearchCamera");
+		searchCamera.GetComponent<Camera>().enabled = switchToSearch;
+		searchCamera.GetComponent<Camera>().orthographicSize = Camera.main.orthographicSize;
 		string layerName = ((!switchToSearch) ? "Default" : "Search");
 		master?.gameObject.SetAllLayer(LayerMask.NameToLayer(layerName));
 		onCourtPeople?.gameObject.SetAllLayer(LayerMask.NameToLayer(layerName));
