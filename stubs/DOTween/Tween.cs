@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening), which no package registry serves: tweens, tweeners, sequences and eases.
+// Stand-in for DOTween (DG.Tweening), which no package registry serves: tweens, tweeners and eases.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems (event system, pointer events, handler interfaces); no input polling, engine not available here.
+// Stand-in for Unity's UnityEngine.EventSystems (UIBehaviour, EventSystem, the raycaster and input-module base classes); no input polling, engine not available here.
 
 namespace UnityEngine.EventSystems
 {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Camera, Animator, Renderer/MeshFilter/Mesh and ParticleSystem (state only, no rendering or animation).
+// Stand-in for Unity's Camera, Animator, Renderer/SkinnedMeshRenderer and ParticleSystem (state only, no rendering or animation).
 using System;
 using System.Collections.Generic;
 
