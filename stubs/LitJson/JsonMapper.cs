@@ -75,6 +75,11 @@ namespace LitJson
         {
             private readonly List<KeyValuePair<Type, Func<object, object>>> m_importers;
 
+            public ImporterConverter(List<KeyValuePair<Type, Func<object, object>>> importers)
+            {
+                m_importers = importers;
+            }
+
             public override TValue Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
             {
                 using (JsonDocument doc = JsonDocument.ParseValue(ref reader))

@@ -125,6 +125,25 @@ public class SaveTests
         Assert.Single(records.datas);
     }
 
+    private class LongRecord
+    {
+        public long small;
+        public long big;
+        public long negative;
+    }
+
+    [Fact]
+    public void RegisteredImportersReadIntAndUintNumbersIntoLongFields()
+    {
+        GameHarness.InitManagers();
+        JsonExtension.RegisterImporters();
+        PlayerPrefsHelper.SetData("longs.sav", new LongRecord { small = 5, big = 4000000000, negative = -7 });
+        var back = PlayerPrefsHelper.GetData<LongRecord>("longs.sav");
+        Assert.Equal(5, back.small);
+        Assert.Equal(4000000000, back.big);
+        Assert.Equal(-7, back.negative);
+    }
+
     [Fact]
     public void TypeWithoutPathThrows()
     {
