@@ -135,7 +135,7 @@ public class SaveTests
     [Fact]
     public void RegisteredImportersReadIntAndUintNumbersIntoLongFields()
     {
-        GameHarness.InitManagers();
+        GameHarness.Reset();
         JsonExtension.RegisterImporters();
         PlayerPrefsHelper.SetData("longs.sav", new LongRecord { small = 5, big = 4000000000, negative = -7 });
         var back = PlayerPrefsHelper.GetData<LongRecord>("longs.sav");
